@@ -1013,14 +1013,13 @@ namespace Drarivan.ThumbnailXpressSdk
 			// one extraction.
 			lock (thisLock) 
 			{
-				workerLoader = new Drarivan.Loader.Net.WorkerLoader();
-
 				try 
 				{
 					// Repeated calls after a successful load skip initialization, so callers may
 					// invoke this once per control instance without loading the engine twice.
 					if (false == workerDllLoaded)
 					{											
+						workerLoader = new Drarivan.Loader.Net.WorkerLoader();
 						// The engine must be extracted and initialized before any TN_ function is
 						// called. The DllImport entries resolve the library by the name
 						// GetWorkerDllName returns, so that name, the GUID and the resource name
