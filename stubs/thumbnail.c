@@ -16,6 +16,7 @@
 #define _GNU_SOURCE
 #include <stdint.h>
 #include <stdlib.h>
+#include <stddef.h>
 #include <string.h>
 #include <stdio.h>
 #include <dirent.h>
@@ -1042,8 +1043,8 @@ static int findFilter(Engine *e, const FilterItemInfo *io)
 	for (int i = 0; i < e->nfilters; i++) {
 		FilterItemInfo f = e->filters[i];
 		if (io->FilterName[0]) { if (!strcmp(f.FilterName, io->FilterName)) return i; continue; }
-		copy(f.FilterName, sizeof f.FilterName, "");
-		if (!memcmp(&f, io, sizeof f)) return i;
+		/* the strings are compared as strings: the bytes after their ends are undefined */
+		if (!strcmp(f.FilenamePattern, io->FilenamePattern) && !memcmp(&f.Type, &io->Type, sizeof f - offsetof(FilterItemInfo, Type))) return i;
 	}
 	return -1;
 }

@@ -47,7 +47,7 @@ namespace Drarivan.ThumbnailXpressSdk
 	/// match the pattern and NotEqual those that do not.</summary>
 	public enum FilterComparison
 	{
-		LessThan, LessThanOrEqual, Equal, GreaterThanOrEqual, GreaterThan, NotEqual
+		Equal, NotEqual, LessThan, LessThanOrEqual, GreaterThan, GreaterThanOrEqual
 	}
 
 	public enum IXLicenseEdition

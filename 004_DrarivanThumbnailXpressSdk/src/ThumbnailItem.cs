@@ -671,10 +671,9 @@ namespace Drarivan.ThumbnailXpressSdk
         {
             get
             {
-                // The fetch depends on Filename, not PdfPassword, being empty, so an attached item
-                // with a filename returns only the local value.
+                // The password is fetched from the engine only while the cached one is empty.
                 if (ThumbnailItem.THUMBNAILITEM_NOT_IN_COLLECTION_ID != item.ID &&
-                        0 == item.Filename.Length)
+                        0 == item.PdfPassword.Length)
                 {
                     int iReturn = 0;
                     // 260 characters; this must match the length argument passed to the engine.

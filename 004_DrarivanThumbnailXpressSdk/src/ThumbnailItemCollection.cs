@@ -203,6 +203,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				// The destination needs room for Count items from index on. For example, 3 items
 				// copied at index 2 write slots 2 to 4.
 				array[index + i] = new ThumbnailItem(workerId, tItemInfo);
+				array[index + i].SetdelegateSetObjectTag(new ThumbnailItem.delegateSetObjectTag(SetObjectTag));
 
 				lock(typeof(CatchItemObjectTags))
 				{

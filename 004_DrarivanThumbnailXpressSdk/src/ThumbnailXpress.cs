@@ -1391,7 +1391,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				}
 				try
 				{
-					return new Rectangle( left, top, width, height);
+					return Rectangle.FromLTRB( left, top, width, height);
 				}
 				catch(Exception)
 				{
@@ -2394,7 +2394,7 @@ namespace Drarivan.ThumbnailXpressSdk
 			
 			try
 			{
-				rc=new Rectangle( left, top, width, height);
+				rc=Rectangle.FromLTRB( left, top, width, height);
 			}
 			catch (Exception)
 			{
@@ -2781,15 +2781,17 @@ namespace Drarivan.ThumbnailXpressSdk
 		/// </summary>
 		public event ThumbnailXpressEvents.LoadFromStreamEventHandler LoadFromStream
 		{
-            // Unlike Error and ItemComplete, no TN_EnableEvent call is made here or for the drag
-            // events below.
+            // As for Error and ItemComplete, the engine delivers the event only while it has a
+            // handler; the same holds for the drag events below.
             add
             {
                 _LoadFromStream += value;
+                SwitchEvent(ThumbnailXpressEvents.EventType.LoadFromStream, _LoadFromStream);
             }
             remove
             {
                 _LoadFromStream -= value;
+                SwitchEvent(ThumbnailXpressEvents.EventType.LoadFromStream, _LoadFromStream);
             } 
         }
         private ThumbnailXpressEvents.LoadFromStreamEventHandler _LoadFromStream;
@@ -2815,10 +2817,12 @@ namespace Drarivan.ThumbnailXpressSdk
             add
             {
                 _DragLeave += value;
+                SwitchEvent(ThumbnailXpressEvents.EventType.DragLeave, _DragLeave);
             }
             remove
             {
                 _DragLeave -= value;
+                SwitchEvent(ThumbnailXpressEvents.EventType.DragLeave, _DragLeave);
             } 
         }
         private ThumbnailXpressEvents.DragLeaveEventHandler _DragLeave;
@@ -2842,10 +2846,12 @@ namespace Drarivan.ThumbnailXpressSdk
             add
             {
                 _DragDrop += value;
+                SwitchEvent(ThumbnailXpressEvents.EventType.DragDrop, _DragDrop);
             }
             remove
             {
                 _DragDrop -= value;
+                SwitchEvent(ThumbnailXpressEvents.EventType.DragDrop, _DragDrop);
             } 
         }
         private ThumbnailXpressEvents.DragDropEventHandler _DragDrop;
@@ -2868,10 +2874,12 @@ namespace Drarivan.ThumbnailXpressSdk
             add
             {
                 _DragEnter += value;
+                SwitchEvent(ThumbnailXpressEvents.EventType.DragEnter, _DragEnter);
             }
             remove
             {
                 _DragEnter -= value;
+                SwitchEvent(ThumbnailXpressEvents.EventType.DragEnter, _DragEnter);
             } 
         }
         private ThumbnailXpressEvents.DragEnterEventHandler _DragEnter;
@@ -2894,10 +2902,12 @@ namespace Drarivan.ThumbnailXpressSdk
             add
             {
                 _DragOver += value;
+                SwitchEvent(ThumbnailXpressEvents.EventType.DragOver, _DragOver);
             }
             remove
             {
                 _DragOver -= value;
+                SwitchEvent(ThumbnailXpressEvents.EventType.DragOver, _DragOver);
             } 
         }
         private ThumbnailXpressEvents.DragOverEventHandler _DragOver;
@@ -2920,10 +2930,12 @@ namespace Drarivan.ThumbnailXpressSdk
             add
             {
                 _GiveFeedback += value;
+                SwitchEvent(ThumbnailXpressEvents.EventType.GiveFeedback, _GiveFeedback);
             }
             remove
             {
                 _GiveFeedback -= value;
+                SwitchEvent(ThumbnailXpressEvents.EventType.GiveFeedback, _GiveFeedback);
             } 
         }
         private ThumbnailXpressEvents.GiveFeedbackEventHandler _GiveFeedback;
@@ -2946,13 +2958,24 @@ namespace Drarivan.ThumbnailXpressSdk
             add
             {
                 _QueryContinueDrag += value;
+                SwitchEvent(ThumbnailXpressEvents.EventType.QueryContinueDrag, _QueryContinueDrag);
             }
             remove
             {
                 _QueryContinueDrag -= value;
+                SwitchEvent(ThumbnailXpressEvents.EventType.QueryContinueDrag, _QueryContinueDrag);
             } 
         }
         private ThumbnailXpressEvents.QueryContinueDragEventHandler _QueryContinueDrag;
+
+        /// <summary>
+        /// Switches the engine's delivery of an event on while it has handlers, and off when the
+        /// last one goes.
+        /// </summary>
+        private void SwitchEvent(ThumbnailXpressEvents.EventType type, Delegate handlers)
+        {
+            WorkerImports.TN_EnableEvent(workerId, type, handlers == null ? 0 : 1);
+        }
 
         #endregion Events
 

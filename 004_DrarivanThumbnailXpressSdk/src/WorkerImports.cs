@@ -450,13 +450,13 @@ namespace Drarivan.ThumbnailXpressSdk
 
 		[DllImport("Drarivan.ThumbnailXpress3.Common." + AssemblyInfo.WorkerVersion + ".ssm")] 
 		internal extern static int TN_GetItemType(IntPtr ID,
-			int Index,
+			int UniqueItemID,
 			[In][Out] ItemInfo itemInfo,
 			[In][Out] ErrorInfo errorInfo); 
 
 		[DllImport("Drarivan.ThumbnailXpress3.Common." + AssemblyInfo.WorkerVersion + ".ssm")] 
 		internal extern static int TN_GetItemStatus(IntPtr ID,
-			int Index,
+			int UniqueItemID,
 			out ThumbnailStatus status,
 			[In][Out] ErrorInfo errorInfo); 
 
