@@ -12,8 +12,9 @@ static class Program
 		switch (part)
 		{
 			case "thumbnails": return ThumbnailsExample.Run(rest);
+			case "micr": return MicrExample.Run(rest);
 		}
-		Console.Error.WriteLine("usage: Examples thumbnails DIR");
+		Console.Error.WriteLine("usage: Examples thumbnails DIR | micr GLYPHDIR FILE");
 		return 2;
 	}
 }

@@ -124,7 +124,7 @@ namespace Drarivan.MicrXpressSdk
 						{
 							r = tlResult.Area;
 						}
-						else
+						else if(tlResult.Area != Rectangle.Empty)
 						{
 							r = Rectangle.Union(tlResult.Area, r);
 						}

@@ -112,7 +112,7 @@ namespace Drarivan.MicrXpressSdk
 						{
 							r = charResult.Area;
 						}
-						else
+						else if(charResult.Area != Rectangle.Empty)
 						{
 							r = Rectangle.Union(charResult.Area, r);
 						}

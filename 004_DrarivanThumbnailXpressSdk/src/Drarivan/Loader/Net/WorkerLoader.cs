@@ -65,6 +65,47 @@ namespace Drarivan.Loader.Net
 			return true;
 		}
 
+		private static readonly object sync = new object();
+		private static WorkerLoader loaded;
+		private static int users;
+
+		/// <summary>
+		/// Loads the engine of the assembly this file is compiled into once, however many
+		/// components ask for it; each call is matched by one Unload.
+		/// </summary>
+		internal static void Load(string dllName, string guid, string resourceName)
+		{
+			lock (sync)
+			{
+				if (loaded == null)
+				{
+					WorkerLoader loader = new WorkerLoader();
+					loader.WorkerLoaderInitialize(dllName, guid, resourceName);
+					loaded = loader;
+				}
+				users++;
+			}
+		}
+
+		internal static bool IsLoaded
+		{
+			get { lock (sync) return loaded != null; }
+		}
+
+		/// <summary>
+		/// Unloads the engine that Load loaded, and deletes its file, when its last user goes.
+		/// </summary>
+		internal static void Unload()
+		{
+			lock (sync)
+			{
+				if (loaded != null && --users <= 0 && loaded.WorkerLoaderTerminate())
+				{
+					loaded = null;
+				}
+			}
+		}
+
 		internal string GetExtractionNameAndPath()
 		{
 			return extractionPath;
