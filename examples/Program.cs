@@ -13,8 +13,9 @@ static class Program
 		{
 			case "thumbnails": return ThumbnailsExample.Run(rest);
 			case "micr": return MicrExample.Run(rest);
+			case "image": return ImageExample.Run(rest);
 		}
-		Console.Error.WriteLine("usage: Examples thumbnails DIR | micr GLYPHDIR FILE");
+		Console.Error.WriteLine("usage: Examples image FILE | micr GLYPHDIR FILE | thumbnails DIR");
 		return 2;
 	}
 }

@@ -498,13 +498,7 @@ public class ThumbnailXpressTests
 		using (ThumbnailHost host = new ThumbnailHost())
 		{
 			string title = null;
-			EventHandler close = null;
-			close = (s, e) =>
-			{
-				Form about = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text.StartsWith("About"));
-				if (about != null) { title = about.Text; about.Close(); Application.Idle -= close; }
-			};
-			Application.Idle += close;
+			ImagXpressTests.WhenOpen("About", dialog => title = dialog.Text);
 			host.Control.AboutBox();
 			Assert.Equal("About Drarivan.ThumbnailXpressSdk", title);
 		}

@@ -3,6 +3,83 @@ using System;
 namespace Drarivan.ImagXpressSdk
 {
 	/// <summary>
+	/// How an ImageXView fits the picture into its window.
+	/// </summary>
+	public enum AutoResizeType
+	{
+		/// <summary>Shown at ZoomFactor from the top left corner, cropped by the window.</summary>
+		CropImage = 0,
+		/// <summary>Scaled to fit the window, keeping its aspect ratio.</summary>
+		BestFit = 1,
+		/// <summary>Scaled to the window's width.</summary>
+		FitWidth = 2,
+		/// <summary>Scaled to the window's height.</summary>
+		FitHeight = 3,
+		/// <summary>Stretched to the window.</summary>
+		ResizeImage = 4
+	}
+
+	/// <summary>Byte order of a saved TIFF.</summary>
+	public enum ByteOrder { Intel = 0, Motorola = 1 }
+
+	/// <summary>Colour space of a saved picture.</summary>
+	public enum ColorSpace { Rgb = 0, Ycc = 1, Cmyk = 2 }
+
+	/// <summary>Compression of a saved picture.</summary>
+	public enum Compression { Unknown = 0, NoCompression = 1, Lzw = 2, Jpeg = 3 }
+
+	/// <summary>
+	/// How much the engine writes to its debug log.
+	/// </summary>
+	public enum DebugErrorLevel
+	{
+		Production = 0,
+		Development = 1,
+		Detailed = 2
+	}
+
+	/// <summary>What an ImageStatusEvent reports of a picture.</summary>
+	public enum ImageStatus
+	{
+		Loading = 1,
+		Complete = 2,
+		Error = 3
+	}
+
+	/// <summary>Kinds of view status an engine event reports.</summary>
+	public enum IxEventViewStatusType { None = 0 }
+
+	/// <summary>JBIG2 encoding mode.</summary>
+	public enum Jbig2EncodeModeCompression { Lossless = 0, Lossy = 1 }
+
+	/// <summary>JBIG2 file organisation.</summary>
+	public enum Jbig2FileOrganization { Sequential = 0, RandomAccess = 1 }
+
+	/// <summary>JPEG 2000 file type.</summary>
+	public enum Jp2Type { Lossless = 0, Lossy = 1 }
+
+	/// <summary>Lossless JPEG type.</summary>
+	public enum LjpType { Jpeg = 0, Loco = 1 }
+
+	/// <summary>Portable (PBM, PGM, PPM) file type.</summary>
+	public enum PortableType { Binary = 0, Ascii = 1 }
+
+	/// <summary>JPEG 2000 progression order.</summary>
+	public enum ProgressionOrder { Default = 0, LayerResolutionComponentPosition = 1 }
+
+	/// <summary>
+	/// Result of an engine call: 0 is success.
+	/// </summary>
+	public enum Result
+	{
+		Success = 0,
+		ErrorInvalidOption = 1,
+		ErrorInvalidHandle = 2,
+		ErrorFileNotFound = 3,
+		ErrorUnsupportedFormat = 4
+	}
+
+	/// <summary>
 	/// Specifies the channels into which a bitmap is separated.
 	/// </summary>
 	public enum SeparationType

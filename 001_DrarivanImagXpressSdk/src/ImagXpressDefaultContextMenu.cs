@@ -118,10 +118,7 @@ namespace Drarivan.ImagXpressSdk
                 menuItemDither.Checked = imageXViewCurrent.Dithered;
                 menuItemAntialias.Checked = imageXViewCurrent.Antialias;
                 menuItemSmooth.Checked = imageXViewCurrent.Smoothing;
-                if (menuItemImageInfo.Enabled)
-                {
-                    menuItemImageInfo.Enabled = imageXViewCurrent.Image != null;
-                }
+                menuItemImageInfo.Enabled = imageXViewCurrent.Image != null;
             }
         }
 

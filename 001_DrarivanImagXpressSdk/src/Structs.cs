@@ -189,4 +189,22 @@ namespace Drarivan.ImagXpressSdk
 		internal double newValue;
 		internal double oldValue;
 	}
+
+	/// <summary>
+	/// The engine's progress while it loads a picture.
+	/// </summary>
+	internal struct ProgressEventInfo
+	{
+		internal int percentDone;
+		internal bool isComplete;
+	}
+
+	/// <summary>
+	/// The engine's status of a picture: loading, complete or failed with an error.
+	/// </summary>
+	internal struct ImageStatusEventInfo
+	{
+		internal ImageStatus status;
+		internal Result error;
+	}
 }
