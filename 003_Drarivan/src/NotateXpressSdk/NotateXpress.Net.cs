@@ -27,7 +27,7 @@ namespace Drarivan.NotateXpressSdk
 	private bool connected = false;
 
 	// Lock to prevent redundant worker dll loadings.
-	private object thisLock = new object();
+	private static object thisLock = new object();
 
 	/// <summary>
 	/// Each callback delegate is held in a field for the life of this instance because the worker
@@ -239,11 +239,14 @@ namespace Drarivan.NotateXpressSdk
 					WorkerImports.WrkrSetDroppedEvent(NotateId, (int)EventType.Dropped, ptrDroppedEventProc, USELESS_PARAM);
 					WorkerImports.WrkrSetMappingInputEvent(NotateId, (int)EventType.MappingInput, ptrMappingInputEventProc, USELESS_PARAM);
 					WorkerImports.WrkrSetMappingOutputEvent(NotateId, (int)EventType.MappingOutput, ptrMappingOutputEventProc, USELESS_PARAM);
+					WorkerImports.WrkrSetLayersCollectionProc(NotateId, null, USELESS_PARAM);
+					WorkerImports.SetDesignRun(NotateId, null, USELESS_PTR);
 
 					// tell the control to stop rendering to the window
 					WorkerImports.WrkrSetClientWindowRuntime(NotateId, 0);
 					// destroy the notateDLL structure, freeing allocated memory, destroying layers, etc
 					WorkerImports.WrkrDestroyNotate(NotateId);
+					WorkerImports.UnloadWorkerDll();
 
 					// reset the id
 					NotateId = 0;
@@ -252,15 +255,24 @@ namespace Drarivan.NotateXpressSdk
 				// The managed collections drop their ids and parent link whether or not a native
 				// instance existed. Any later use of them then works against id zero instead of a
 				// destroyed handle.
-				Layers.ClearNotateID();
-				Layers.ClearLayerID();
-				Layers.SetParent(null);
-				lclToolbarDefaults.ClearNotateID();
+				// Either is null when the constructor failed before making it, or the application
+				// set no ToolbarDefaults.
+				if (Layers != null)
+				{
+					Layers.ClearNotateID();
+					Layers.ClearLayerID();
+					Layers.SetParent(null);
+				}
+				if (lclToolbarDefaults != null)
+				{
+					lclToolbarDefaults.ClearNotateID();
+				}
 
 				// NotateId is reset again outside the check, so the instance reads as disposed
 				// even when it was never fully created.
 				NotateId = 0;
 			}
+			base.Dispose(disposing);
 		}
 
         /// <summary>
@@ -890,9 +902,9 @@ namespace Drarivan.NotateXpressSdk
 					e_AnnotationDeleted.Element = e_AnnotationDeleted.Layer.Elements.FindElementID(SequenceNumber );
 					tempElem = e_AnnotationDeleted.Element;
 					AnnEventCurrentLayer = e_AnnotationDeleted.Layer;
-					// Handlers for the delete event require a connected client, but the removal
-					// below happens whether or not a handler ran.
-					if(AnnotationDeletedEventHandlerDelegate!=null && connected)
+					// Handlers for the delete event require events not refused and a connected
+					// client, but the removal below happens whether or not a handler ran.
+					if(AnnotationDeletedEventHandlerDelegate!=null && !refuseEvents && connected)
 					{
 						AnnotationDeletedEventHandlerDelegate(this,e_AnnotationDeleted);
 					}
@@ -1759,7 +1771,7 @@ namespace Drarivan.NotateXpressSdk
 		/// <value>The recalibrate ydpi.</value>
         [Category("NotateXpress"),
         Browsable(true),
-        Description("Inidciates the x dpi if the user should need to scale the ruler.")]
+        Description("Inidciates the y dpi if the user should need to scale the ruler.")]
         public int RecalibrateYdpi
 		{
 			get 
