@@ -14,8 +14,9 @@ static class Program
 			case "thumbnails": return ThumbnailsExample.Run(rest);
 			case "micr": return MicrExample.Run(rest);
 			case "image": return ImageExample.Run(rest);
+			case "notate": return NotateExample.Run(rest);
 		}
-		Console.Error.WriteLine("usage: Examples image FILE | micr GLYPHDIR FILE | thumbnails DIR");
+		Console.Error.WriteLine("usage: Examples image FILE | micr GLYPHDIR FILE | notate | thumbnails DIR");
 		return 2;
 	}
 }

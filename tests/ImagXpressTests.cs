@@ -10,21 +10,9 @@ using System.Windows.Forms;
 using Drarivan.ImagXpressSdk;
 using Xunit;
 
-public class ImagXpressTests
+/// <summary>Closes the dialog a test opens.</summary>
+public static class Dialogs
 {
-	static readonly string Extracted = Path.Combine(Path.GetTempPath(), "{8D4C2E71-0001-4B9A-A6F3-2C5E9B0D1A77}", "Drarivan.ImagXpress10.Common.10.0.21.0.ssm");
-
-	static string Picture(int width, int height)
-	{
-		string path = Path.Combine(Path.GetTempPath(), "ix" + Guid.NewGuid().ToString("N") + ".png");
-		using (Bitmap b = new Bitmap(width, height))
-		{
-			using (Graphics g = Graphics.FromImage(b)) g.Clear(Color.Red);
-			b.Save(path, ImageFormat.Png);
-		}
-		return path;
-	}
-
 	/// <summary>Runs `action` while a dialog whose title starts with `title` is open, then closes it.</summary>
 	public static void WhenOpen(string title, Action<Form> action)
 	{
@@ -38,6 +26,22 @@ public class ImagXpressTests
 			form.Close();
 		};
 		Application.Idle += idle;
+	}
+}
+
+public class ImagXpressTests
+{
+	static readonly string Extracted = Path.Combine(Path.GetTempPath(), "{8D4C2E71-0001-4B9A-A6F3-2C5E9B0D1A77}", "Drarivan.ImagXpress10.Common.10.0.21.0.ssm");
+
+	static string Picture(int width, int height)
+	{
+		string path = Path.Combine(Path.GetTempPath(), "ix" + Guid.NewGuid().ToString("N") + ".png");
+		using (Bitmap b = new Bitmap(width, height))
+		{
+			using (Graphics g = Graphics.FromImage(b)) g.Clear(Color.Red);
+			b.Save(path, ImageFormat.Png);
+		}
+		return path;
 	}
 
 	/// <summary>Shows the view's menu as a right click does and runs `action` while it is open.</summary>
@@ -225,7 +229,7 @@ public class ImagXpressTests
 			WithMenu(view, menu =>
 			{
 				Assert.True(Item(menu, "Image Info").Enabled);
-				WhenOpen("Image Info", dialog => info = dialog.Controls[0].Text);
+				Dialogs.WhenOpen("Image Info", dialog => info = dialog.Controls[0].Text);
 				Item(menu, "Image Info").PerformClick();
 			});
 			Assert.StartsWith("Width: 100\nHeight: 50\nBits per pixel: 32\nResolution: ", info);
@@ -239,7 +243,7 @@ public class ImagXpressTests
 		using (ImagXpress ix = new ImagXpress())
 		{
 			string title = null;
-			WhenOpen("About", dialog => title = dialog.Text);
+			Dialogs.WhenOpen("About", dialog => title = dialog.Text);
 			ix.AboutBox();
 			Assert.Equal("About Drarivan.ImagXpress10.Net", title);
 		}

@@ -256,7 +256,7 @@ public class NotateXpressTests
 		using (NotateXpress nx = new NotateXpress())
 		{
 			string title = null;
-			ImagXpressTests.WhenOpen("About", dialog => title = dialog.Text);
+			Dialogs.WhenOpen("About", dialog => title = dialog.Text);
 			nx.AboutBox();
 			Assert.Equal("About Drarivan.NotateXpressSdk", title);
 		}

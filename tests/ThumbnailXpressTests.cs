@@ -498,7 +498,7 @@ public class ThumbnailXpressTests
 		using (ThumbnailHost host = new ThumbnailHost())
 		{
 			string title = null;
-			ImagXpressTests.WhenOpen("About", dialog => title = dialog.Text);
+			Dialogs.WhenOpen("About", dialog => title = dialog.Text);
 			host.Control.AboutBox();
 			Assert.Equal("About Drarivan.ThumbnailXpressSdk", title);
 		}
