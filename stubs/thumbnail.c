@@ -791,21 +791,26 @@ EXPORT int TN_SetItemPage(Engine *e, int uid, int page, ItemInfo *io, ErrorInfo 
 	return 1;
 }
 
-EXPORT int TN_GetItemFilename(Engine *e, int uid, char *buf, int size, ErrorInfo *err)
+/* The item's strings: read into the caller's buffer, set from a BSTR. */
+#define ITEM_STRING(name) \
+EXPORT int TN_GetItem##name(Engine *e, int uid, char *buf, int size, ErrorInfo *err) { \
+	Item *it = e ? byId(e, uid, err) : NULL; if (!it) return 0; put(buf, size, it->info.name); return 1; }
+ITEM_STRING(Filename)
+ITEM_STRING(Descriptor)
+ITEM_STRING(PdfPassword)
+
+static void setText(char *field, size_t size, const uint16_t *text)
 {
-	Item *it = e ? byId(e, uid, err) : NULL;
-	if (!it) return 0;
-	put(buf, size, it->info.Filename);
-	return 1;
+	char *s = bstr(text);
+	copy(field, size, s);
+	free(s);
 }
 
 EXPORT int TN_SetItemFilename(Engine *e, int uid, const uint16_t *name, ItemInfo *io, ErrorInfo *err)
 {
 	Item *it = e ? byId(e, uid, err) : NULL;
 	if (!it) return 0;
-	char *s = bstr(name);
-	copy(it->info.Filename, sizeof it->info.Filename, s);
-	free(s);
+	setText(it->info.Filename, sizeof it->info.Filename, name);
 	it->info.PageNum = 1;
 	it->info.PageCount = -1;
 	fillPageCount(&it->info, NULL, 0);
@@ -813,29 +818,11 @@ EXPORT int TN_SetItemFilename(Engine *e, int uid, const uint16_t *name, ItemInfo
 	return 1;
 }
 
-EXPORT int TN_GetItemDescriptor(Engine *e, int uid, char *buf, int size, ErrorInfo *err)
-{
-	Item *it = e ? byId(e, uid, err) : NULL;
-	if (!it) return 0;
-	put(buf, size, it->info.Descriptor);
-	return 1;
-}
-
 EXPORT int TN_SetItemDescriptor(Engine *e, int uid, const uint16_t *text, ErrorInfo *err)
 {
 	Item *it = e ? byId(e, uid, err) : NULL;
 	if (!it) return 0;
-	char *s = bstr(text);
-	copy(it->info.Descriptor, sizeof it->info.Descriptor, s);
-	free(s);
-	return 1;
-}
-
-EXPORT int TN_GetItemPdfPassword(Engine *e, int uid, char *buf, int size, ErrorInfo *err)
-{
-	Item *it = e ? byId(e, uid, err) : NULL;
-	if (!it) return 0;
-	put(buf, size, it->info.PdfPassword);
+	setText(it->info.Descriptor, sizeof it->info.Descriptor, text);
 	return 1;
 }
 
@@ -843,9 +830,7 @@ EXPORT int TN_SetItemPdfPassword(Engine *e, int uid, const uint16_t *text, ItemI
 {
 	Item *it = e ? byId(e, uid, err) : NULL;
 	if (!it) return 0;
-	char *s = bstr(text);
-	copy(it->info.PdfPassword, sizeof it->info.PdfPassword, s);
-	free(s);
+	setText(it->info.PdfPassword, sizeof it->info.PdfPassword, text);
 	if (io) *io = it->info;
 	return 1;
 }

@@ -59,6 +59,17 @@ public class ImagXpressTests
 		menu.Show(view, new Point(1, 1));
 	}
 
+	/// <summary>A 200 x 200 view on the form, shown.</summary>
+	static ImageXView ShownView(Form form)
+	{
+		ImageXView view = new ImageXView();
+		view.Size = new Size(200, 200);
+		form.Controls.Add(view);
+		form.Show();
+		Application.DoEvents();
+		return view;
+	}
+
 	static MenuItem Item(ContextMenu menu, string text)
 	{
 		return menu.MenuItems.Cast<MenuItem>().Concat(menu.MenuItems[0].MenuItems.Cast<MenuItem>()).First(i => i.Text == text);
@@ -149,10 +160,7 @@ public class ImagXpressTests
 		using (ImagXpress ix = new ImagXpress())
 		using (Form form = new Form())
 		{
-			ImageXView view = new ImageXView();
-			view.Size = new Size(200, 200);
-			form.Controls.Add(view);
-			form.Show();
+			ImageXView view = ShownView(form);
 			ImageX picture = ImageX.FromFile(ix, file);
 			Assert.Equal(new[] { 100, 50, 32 }, new[] { picture.Width, picture.Height, picture.BitsPerPixel });
 			view.Image = picture;
@@ -180,11 +188,7 @@ public class ImagXpressTests
 		using (ImagXpress ix = new ImagXpress())
 		using (Form form = new Form())
 		{
-			ImageXView view = new ImageXView();
-			view.Size = new Size(200, 200);
-			form.Controls.Add(view);
-			form.Show();
-			Application.DoEvents();
+			ImageXView view = ShownView(form);
 			view.Image = ImageX.FromFile(ix, file);
 			view.AutoResize = AutoResizeType.FitHeight;
 			WithMenu(view, menu =>
@@ -219,10 +223,7 @@ public class ImagXpressTests
 		using (ImagXpress ix = new ImagXpress())
 		using (Form form = new Form())
 		{
-			ImageXView view = new ImageXView();
-			form.Controls.Add(view);
-			form.Show();
-			Application.DoEvents();
+			ImageXView view = ShownView(form);
 			WithMenu(view, menu => Assert.False(Item(menu, "Image Info").Enabled));
 			view.Image = ImageX.FromFile(ix, file);
 			string info = null;

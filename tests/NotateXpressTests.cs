@@ -71,7 +71,7 @@ public class NotateXpressTests
 		notate.Debug = true;
 		container.Dispose();
 		Assert.True(disposed);
-		Assert.Equal(0, container.Components.Count);
+		Assert.Empty(container.Components);
 		Assert.False(File.Exists(extracted));
 		Assert.Equal(3100, NotateHost.Code(() => notate.ToolbarDefaults.ToolbarHeight = 5));
 		using (NotateXpress alone = new NotateXpress())
