@@ -59,7 +59,7 @@ static int dark(RGBQUAD c) { return (c.r * 299 + c.g * 587 + c.b * 114) / 1000 <
 static int fromBits(Image *img, int bpp, int height, int width, int stride, int negative, const uint8_t *bits, int npal, const RGBQUAD *pal, int bottomUp)
 {
 	if (!bits || width <= 0 || height <= 0 || (bpp != 1 && bpp != 8 && bpp != 24)) return E_IMAGE;
-	if (bpp == 8 && (!pal || npal < 256)) return E_IMAGE;
+	if (bpp == 8 && (!pal || npal < 1)) return E_IMAGE;
 	img->w = width; img->h = height;
 	img->ink = calloc((size_t)width * height, 1);
 	for (int y = 0; y < height; y++) {
@@ -67,7 +67,7 @@ static int fromBits(Image *img, int bpp, int height, int width, int stride, int 
 		for (int x = 0; x < width; x++) {
 			int ink;
 			if (bpp == 24) { RGBQUAD c = { row[x * 3], row[x * 3 + 1], row[x * 3 + 2], 0 }; ink = dark(c); }
-			else if (bpp == 8) ink = dark(pal[row[x]]);
+			else if (bpp == 8) ink = row[x] < npal && dark(pal[row[x]]);
 			else {
 				int bit = (row[x >> 3] >> (7 - (x & 7))) & 1;
 				ink = (pal && npal >= 2) ? dark(pal[bit]) : (negative ? bit : !bit);

@@ -58,7 +58,6 @@ namespace Drarivan.ImagXpressSdk
 			}
 			set
 			{
-				if (value <= 0) throw new ArgumentOutOfRangeException("value");
 				zoomFactor = value;
 				Invalidate();
 			}
