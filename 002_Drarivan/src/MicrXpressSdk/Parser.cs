@@ -45,27 +45,11 @@ namespace Drarivan.MicrXpressSdk
 	{
 		private readonly int start;
 		private readonly int length;
-		private string m_Text = "";
 
 		internal MicrFieldResult(int start, int length)
 		{
 			this.start = start;
 			this.length = length;
-		}
-
-		public override string Text
-		{
-			get { return m_Text; }
-		}
-
-		public override int Confidence
-		{
-			get { return m_Confidence; }
-		}
-
-		public override Rectangle Area
-		{
-			get { return m_Area; }
 		}
 
 		internal void FillResult(TextLineResult textLine)

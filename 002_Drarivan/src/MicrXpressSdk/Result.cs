@@ -5,16 +5,19 @@ using System.Drawing;
 namespace Drarivan.MicrXpressSdk
 {
 	/// <summary>
-	/// What was read: its text, its confidence (0 to 100) and where it is in the picture.
+	/// What was read: its text, its confidence (0 to 100) and where it is in the picture. A
+	/// character or a field keeps the values it was filled with; a line or a block works them
+	/// out from its parts.
 	/// </summary>
 	public abstract class Result
 	{
+		internal string m_Text = "";
 		internal int m_Confidence;
 		internal Rectangle m_Area;
 
-		public abstract string Text { get; }
-		public abstract int Confidence { get; }
-		public abstract Rectangle Area { get; }
+		public virtual string Text { get { return m_Text; } }
+		public virtual int Confidence { get { return m_Confidence; } }
+		public virtual Rectangle Area { get { return m_Area; } }
 	}
 
 	/// <summary>
@@ -22,25 +25,8 @@ namespace Drarivan.MicrXpressSdk
 	/// </summary>
 	public class CharacterResult : Result
 	{
-		private string m_Text = "";
-
 		internal CharacterResult()
 		{
-		}
-
-		public override string Text
-		{
-			get { return m_Text; }
-		}
-
-		public override int Confidence
-		{
-			get { return m_Confidence; }
-		}
-
-		public override Rectangle Area
-		{
-			get { return m_Area; }
 		}
 
 		/// <summary>
