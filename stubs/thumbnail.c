@@ -89,7 +89,7 @@ typedef struct {
 	int dblClick, interDrag, intraDrag, dragSource, dropTarget, selectionMode, cacheLimit, evalMode, ixEdition, scrollBar;
 	char debugLog[260], ftpUser[260], ftpPassword[260], proxy[260], pdfPassword[260], face[32];
 	int font[13];
-	Item *items; int count, cap, nextId;
+	Item *items; int count, cap;
 	int *sel; int nsel;
 	FilterItemInfo *filters; int nfilters, filterSerial;
 	EventCallback cb; int events[11];
@@ -306,7 +306,7 @@ EXPORT int TN_Initialize(void **id, void **peg, void *hwnd, const char *componen
 	e->cellW = 80; e->cellH = 80; e->hSpace = 5; e->vSpace = 5; e->borderW = 1;
 	e->border = 1; e->descDisplay = 1; e->descAlign = 1; e->maxBitDepth = 24; e->threads = 4;
 	e->defaultIcon = 1; e->hourglass = 1; e->durationThreshold = 1000; e->hungThreshold = 10000;
-	e->dblClick = 1; e->selectionMode = 1; e->cacheLimit = 102400; e->scrollBar = 1; e->nextId = 1;
+	e->dblClick = 1; e->selectionMode = 1; e->cacheLimit = 102400; e->scrollBar = 1;
 	for (int i = 0; i < 4; i++) e->margin[i] = 5;
 	e->hwnd = hwnd;
 	*id = e;
@@ -590,6 +590,9 @@ EXPORT int TN_ResetCanceledItem(Engine *e, int index, ErrorInfo *err)
 }
 
 /* ---- items ---- */
+/* The library keeps item tags in one process-wide table keyed by item ID, so IDs are unique across every engine. */
+static int nextItemId = 1;
+
 static int insertItem(Engine *e, int index, const ItemInfo *info, const uint8_t *data, int len)
 {
 	if (e->count == e->cap) {
@@ -601,7 +604,7 @@ static int insertItem(Engine *e, int index, const ItemInfo *info, const uint8_t 
 	Item *it = &e->items[index];
 	memset(it, 0, sizeof *it);
 	it->info = *info;
-	it->info.ID = e->nextId++;
+	it->info.ID = __sync_fetch_and_add(&nextItemId, 1);
 	it->info.Status = (it->info.Type == T_PARENT || it->info.Type == T_SUBDIR) ? S_COMPLETE : S_PENDING;
 	if (data && len > 0) { it->data = malloc((size_t)len); memcpy(it->data, data, (size_t)len); it->len = len; }
 	e->count++;

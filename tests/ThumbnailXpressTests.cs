@@ -234,6 +234,19 @@ public class ThumbnailXpressTests
 			tx.Items.InsertItemFromStream(0, late);
 			Assert.Equal(2, asked);
 			Assert.Equal(ThumbnailType.Png, tx.Items[0].Type);
+
+			using (ThumbnailHost second = new ThumbnailHost())
+			{
+				ThumbnailXpress other = second.Control;
+				for (int i = 0; i < 3; i++) other.Items.AddItemsFromFile(png, -1, false);
+				ThumbnailItem own = other.CreateThumbnailItem("memory3", 1, ThumbnailType.Unknown);
+				own.UserTag = "own";
+				using (FileStream fs = File.OpenRead(png)) own.FromStream(fs);
+				other.Items.AddItemFromStream(own);
+				other.Items.AddItemsFromFile(png, -1, false);
+				Assert.Equal(new object[] { null, null, null, "own", null }, Enumerable.Range(0, 5).Select(i => other.Items[i].UserTag).ToArray());
+				Assert.Equal(new object[] { 2, null, null, "tag" }, Enumerable.Range(0, 4).Select(i => tx.Items[i].UserTag).ToArray());
+			}
 		}
 	}
 
