@@ -535,6 +535,7 @@ EXPORT int WrkrStandInUser(int window, int action, int p1, int p2, int p3, int p
 		Group g = { s->nextGroup++, 2, malloc(2 * sizeof(int)) };
 		g.members[0] = p1; g.members[1] = p2;
 		l->groups[l->ngroups++] = g;
+		announceLayers(s);
 		if (s->groupCreated) s->groupCreated(id, l->id, g.id);
 		runmode(s, id, EV_GROUPSELECT, l->id, g.id, 0, 0, 0, 0);
 		return g.id;
@@ -546,6 +547,7 @@ EXPORT int WrkrStandInUser(int window, int action, int p1, int p2, int p3, int p
 				free(l->groups[g].members);
 				memmove(&l->groups[g], &l->groups[g + 1], sizeof *l->groups * (size_t)(l->ngroups - g - 1));
 				l->ngroups--;
+				announceLayers(s);
 				runmode(s, id, EV_GROUPSELECT, l->id, 0, 0, 0, 0, 0);
 				return 0;
 			}

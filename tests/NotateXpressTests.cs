@@ -271,6 +271,9 @@ public class NotateXpressTests
 			int text = host.User(Draw, TextType, 1, 2, text: "hello");
 			int rect = host.User(Draw, RectangleType, 3, 4);
 			int group = host.User(GroupThem, text, rect);
+			Assert.Equal(group, host.Notate.Layers[0].Groups.Single().GroupID);
+			host.User(Ungroup, group);
+			Assert.Empty(host.Notate.Layers[0].Groups);
 			host.User(NewLayer, text: "second");
 			Assert.Equal(2, host.Notate.Layers.Count);
 			Layer first = host.Notate.Layers[0];
@@ -278,7 +281,6 @@ public class NotateXpressTests
 			Assert.Equal(new[] { text, rect }, first.Elements.Select(e => e.ElementID).ToArray());
 			Assert.IsType<TextTool>(first.Elements[0]);
 			Assert.IsType<RectangleTool>(first.Elements[1]);
-			Assert.Equal(group, first.Groups.Single().GroupID);
 			Assert.Empty(host.Notate.Layers[1].Elements);
 		}
 	}
