@@ -134,14 +134,14 @@ public class ImagXpressTests
 		{
 			List<string> events = new List<string>();
 			ImagXpress.ProgressEventHandler progress = (s, e) => events.Add(e.PercentDone + (e.IsComplete ? " done" : "") + (e.Image != null ? "" : " no image"));
-			ix.ImageStatusEvent += (s, e) => events.Add(e.Status + " " + e.Error);
+			ix.ImageStatusEvent += (s, e) => events.Add(e.Status + " " + e.Error + (e.Status == ImageStatus.Complete ? " " + e.Image.Width + "x" + e.Image.Height : ""));
 			ImageX.FromFile(ix, file);
-			Assert.Equal(new[] { "Loading Success", "Complete Success" }, events.ToArray());
+			Assert.Equal(new[] { "Loading Success", "Complete Success 8x40" }, events.ToArray());
 			events.Clear();
 			ix.ProgressPercent = 30;
 			ix.ProgressEvent += progress;
 			ImageX picture = ImageX.FromFile(ix, file);
-			Assert.Equal(new[] { "Loading Success", "30", "60", "90", "100 done", "Complete Success" }, events.ToArray());
+			Assert.Equal(new[] { "Loading Success", "30", "60", "90", "100 done", "Complete Success 8x40" }, events.ToArray());
 			events.Clear();
 			ix.ProgressEvent -= progress;
 			File.WriteAllBytes(file, new byte[] { 1, 2, 3 });

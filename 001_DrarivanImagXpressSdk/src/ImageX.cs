@@ -37,8 +37,6 @@ namespace Drarivan.ImagXpressSdk
 			{
 				ErrorHandler.HandleError(imagXpress, result);
 			}
-			WorkerImports.IX_GetImageInfo(picture.image, out picture.width, out picture.height, out picture.bitsPerPixel,
-				out picture.xResolution, out picture.yResolution);
 			imagXpress.Add(picture);
 			return picture;
 		}
@@ -51,7 +49,13 @@ namespace Drarivan.ImagXpressSdk
 			}
 			else
 			{
-				imagXpress.FireImageStatusEvent(this, (ImageStatusEventInfo)Marshal.PtrToStructure(info, typeof(ImageStatusEventInfo)));
+				ImageStatusEventInfo status = (ImageStatusEventInfo)Marshal.PtrToStructure(info, typeof(ImageStatusEventInfo));
+				// Complete comes from inside IX_LoadFile, once the engine has handed out the picture.
+				if (status.status == ImageStatus.Complete)
+				{
+					WorkerImports.IX_GetImageInfo(image, out width, out height, out bitsPerPixel, out xResolution, out yResolution);
+				}
+				imagXpress.FireImageStatusEvent(this, status);
 			}
 		}
 
