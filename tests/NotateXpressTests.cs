@@ -270,8 +270,11 @@ public class NotateXpressTests
 			int layer = host.User(NewLayer, text: "notes");
 			int text = host.User(Draw, TextType, 1, 2, text: "hello");
 			int rect = host.User(Draw, RectangleType, 3, 4);
+			Group selected = null;
+			host.Notate.GroupSelected += (s, e) => selected = e.Group;
 			int group = host.User(GroupThem, text, rect);
 			Assert.Equal(group, host.Notate.Layers[0].Groups.Single().GroupID);
+			Assert.Equal(group, selected.GroupID);
 			host.User(Ungroup, group);
 			Assert.Empty(host.Notate.Layers[0].Groups);
 			host.User(NewLayer, text: "second");
