@@ -298,7 +298,8 @@ namespace Drarivan.MicrXpressSdk
 			// validate state
 			// should have one character per character
 			int i = 0;
-			foreach (CharacterResult cr in this.characters)
+			// A line with no characters has a null array; it parses as empty text and so fails.
+			foreach (CharacterResult cr in this.characters ?? new CharacterResult[0])
 			{
 				if (cr.Text.Length != 1)
 				{
