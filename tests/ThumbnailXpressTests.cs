@@ -194,6 +194,23 @@ public class ThumbnailXpressTests
 			Assert.False(filters.Contains(named));
 			filters.Insert(0, named);
 			Assert.Equal(0, filters.IndexOf(named));
+			List<string> pairs = new List<string>();
+			FilterCollectionEnumerator outer = filters.GetEnumerator();
+			for (int pass = 0; pass < 2; pass++)
+			{
+				outer.Lock();
+				while (outer.MoveNext())
+				{
+					FilterCollectionEnumerator inner = filters.GetEnumerator();
+					inner.Lock();
+					while (inner.MoveNext()) pairs.Add(outer.Current.FilterName + "/" + inner.Current.FilterName);
+					inner.Unlock();
+					Assert.Throws<InvalidOperationException>(() => filters.Clear());
+				}
+				outer.Unlock();
+			}
+			Assert.Equal(new[] { "big/big", "big/Filter1", "Filter1/big", "Filter1/Filter1" }, pairs.Skip(4).ToArray());
+			Assert.Equal(pairs.Take(4), pairs.Skip(4));
 			Assert.Throws<ThumbnailXpressException>(() => filters.Add(host.Control.CreateFilter("big")));
 			named.FilterName = "huge";
 			Assert.Equal("huge", filters[0].FilterName);
@@ -245,8 +262,10 @@ public class ThumbnailXpressTests
 				other.Items.AddItemFromStream(own);
 				other.Items.AddItemsFromFile(png, -1, false);
 				Assert.Equal(new object[] { null, null, null, "own", null }, Enumerable.Range(0, 5).Select(i => other.Items[i].UserTag).ToArray());
+				other.Items.Clear();
 				Assert.Equal(new object[] { 2, null, null, "tag" }, Enumerable.Range(0, 4).Select(i => tx.Items[i].UserTag).ToArray());
 			}
+			Assert.Equal("tag", tx.Items[3].UserTag);
 		}
 	}
 
@@ -280,6 +299,9 @@ public class ThumbnailXpressTests
 			Assert.True(en.MoveNext());
 			Assert.Equal("c.png", Path.GetFileName(en.Current.Filename));
 			Assert.False(en.MoveNext());
+			en.Unlock();
+			en.Lock();
+			Assert.True(en.MoveNext());
 			en.Unlock();
 			items.Clear();
 			Assert.Equal(0, items.Count);

@@ -17,7 +17,11 @@ namespace Drarivan.ThumbnailXpressSdk
 		/// CollectionBase list is not used to store them.
 		/// </summary>
 		private IntPtr workerId = IntPtr.Zero;
-		private FilterCollectionEnumerator m_FilterCollectionEnumerator;
+		/// <summary>
+		/// How many of this collection's enumerators hold the library lock. Adding, inserting,
+		/// removing or clearing is refused while any does.
+		/// </summary>
+		internal int m_iLockCount = 0;
 		
 		/// <summary>
 		/// Creates a new FilterCollection-class object.
@@ -25,9 +29,6 @@ namespace Drarivan.ThumbnailXpressSdk
 		internal FilterCollection ( IntPtr instanceId )
 		{
 			workerId = instanceId;
-			// A single enumerator is created per collection, so its lock state is shared with
-			// every caller that iterates this collection.
-			m_FilterCollectionEnumerator = new FilterCollectionEnumerator(this, instanceId);
 		}
 
 
@@ -40,7 +41,9 @@ namespace Drarivan.ThumbnailXpressSdk
 		/// <returns>The <A HREF="Drarivan_ThumbnailXpressSdk_FilterCollectionEnumerator.htm">FilterCollectionEnumerator</A>.</returns>
 		public virtual FilterCollectionEnumerator GetEnumerator()
 		{
-			return m_FilterCollectionEnumerator;
+			// Each call gets an enumerator of its own, so nested or repeated enumerations keep
+			// their own positions.
+			return new FilterCollectionEnumerator(this, workerId);
 		}
 
 
@@ -204,9 +207,9 @@ namespace Drarivan.ThumbnailXpressSdk
 				throw new ArgumentNullException("item", "Filter");
 			}
 			
-			// Adding, inserting, removing or clearing is refused while the shared enumerator holds
-			// the library lock.
-			if (m_FilterCollectionEnumerator.IsLocked())
+			// Adding, inserting, removing or clearing is refused while an enumerator holds the
+			// library lock.
+			if (0 < m_iLockCount)
 			{
 				throw new InvalidOperationException("FilterCollectionEnumerator is Locked");
 			}
@@ -300,7 +303,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				throw new ArgumentNullException("item", "Filter");
 			}
 
-			if (m_FilterCollectionEnumerator.IsLocked())
+			if (0 < m_iLockCount)
 			{
 				throw new InvalidOperationException("FilterCollectionEnumerator is Locked");
 			}
@@ -335,7 +338,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				throw new ArgumentNullException("item", "Filter");
 			}
 
-			if (m_FilterCollectionEnumerator.IsLocked())
+			if (0 < m_iLockCount)
 			{
 				throw new InvalidOperationException("FilterCollectionEnumerator is Locked");
 			}
@@ -365,7 +368,7 @@ namespace Drarivan.ThumbnailXpressSdk
 		/// <param name="collectionIndex">The index of the filter in the collection.</param>
 		public virtual void RemoveAt(int collectionIndex)
 		{
-			if (m_FilterCollectionEnumerator.IsLocked())
+			if (0 < m_iLockCount)
 			{
 				throw new InvalidOperationException("FilterCollectionEnumerator is Locked");
 			}
@@ -392,21 +395,20 @@ namespace Drarivan.ThumbnailXpressSdk
 		/// </remarks>
 		public void Clear ()
 		{
-			if (m_FilterCollectionEnumerator.IsLocked())
+			if (0 < m_iLockCount)
 			{
 				throw new InvalidOperationException("FilterCollectionEnumerator is Locked");
 			}
 
 			int retVal = 0;
-			ErrorInfo errInfo = new ErrorInfo();
 					
-			// This call takes no ErrorInfo, so on failure the errInfo passed below is still empty.
+			// This call takes no ErrorInfo, so a failure is reported by message.
 			retVal = WorkerImports.TN_ClearFilters(workerId);
 			GC.KeepAlive(this);
 			
 			if (0 == retVal)
 			{
-				throw ErrorHandler.HandleLibraryError(errInfo);
+				throw ErrorHandler.HandleLibraryError("Clear filters failed.");
 			}			
 		}
 	}

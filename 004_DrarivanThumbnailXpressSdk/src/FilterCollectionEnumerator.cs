@@ -11,13 +11,13 @@ namespace Drarivan.ThumbnailXpressSdk
 	public class FilterCollectionEnumerator : IEnumerator
 	{
 		/// <summary>
-		/// The collection that Current and MoveNext index into. A single enumerator instance is
-		/// shared by every GetEnumerator call on that collection.
+		/// The collection that Current and MoveNext index into. Every GetEnumerator call on it
+		/// makes a new enumerator.
 		/// </summary>
 		private FilterCollection m_collection;
 		/// <summary>
-		/// Tracked here as well as in the library, so that FilterCollection's mutators can refuse
-		/// changes while an enumeration is locked.
+		/// Tracked here as well as in the library, and counted in the collection, so that
+		/// FilterCollection's mutators can refuse changes while an enumeration is locked.
 		/// </summary>
 		private bool m_bLocked = false;
 		private IntPtr m_workerId = IntPtr.Zero;
@@ -34,15 +34,6 @@ namespace Drarivan.ThumbnailXpressSdk
 		{
 			m_collection = collection;
 			m_workerId = workerId;
-		}
-
-
-		/// <summary>
-		/// Returns whether the enumeration is locked.
-		/// </summary>
-		internal bool IsLocked()
-		{
-			return m_bLocked;
 		}
 
 
@@ -168,7 +159,13 @@ namespace Drarivan.ThumbnailXpressSdk
 			}
 			// Lock can be called twice without an Unlock in between. The shown code does not count
 			// nested locks.
+			if (false == m_bLocked)
+			{
+				m_collection.m_iLockCount++;
+			}
 			m_bLocked = true;
+			// Each Lock starts a new pass from before the first item.
+			m_iIndex = -1;
 		}
 		
 		
@@ -199,6 +196,7 @@ namespace Drarivan.ThumbnailXpressSdk
 			// The flag is cleared only after the library unlock succeeds. If the unlock throws,
 			// mutators stay blocked.
 			m_bLocked = false;
+			m_collection.m_iLockCount--;
 		}		
 	}
 }

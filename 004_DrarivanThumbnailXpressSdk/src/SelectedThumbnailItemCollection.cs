@@ -20,10 +20,10 @@ namespace Drarivan.ThumbnailXpressSdk
     public class SelectedThumbnailItemCollection : CollectionBase
     {
         /// <summary>
-        /// A single shared enumerator; its lock state is what the mutating methods check before
-        /// changing the selection.
+        /// How many of this collection's enumerators hold the engine lock; the mutating methods
+        /// check it before changing the selection.
         /// </summary>
-        private SelectedThumbnailItemCollectionEnumerator m_SelectedThumbnailItemCollectionEnumerator;
+        internal int m_iLockCount = 0;
 
         /// <summary>
         /// The native engine owns the real selection list; this class holds no items itself and the
@@ -39,9 +39,6 @@ namespace Drarivan.ThumbnailXpressSdk
         internal SelectedThumbnailItemCollection(System.IntPtr instanceId)
         {
             workerId = instanceId;
-            // The enumerator is created once here and reused, so nested or concurrent enumerations
-            // share one index.
-            m_SelectedThumbnailItemCollectionEnumerator = new SelectedThumbnailItemCollectionEnumerator(this, instanceId);
         }
 
         #endregion
@@ -70,9 +67,9 @@ namespace Drarivan.ThumbnailXpressSdk
         /// 
         public virtual SelectedThumbnailItemCollectionEnumerator GetEnumerator()
         {
-            // Returns the shared instance rather than a new one, so a caller must Lock it before
-            // foreach and Unlock it afterwards.
-            return m_SelectedThumbnailItemCollectionEnumerator;
+            // A new enumerator each call, so nested enumerations keep their own index. A caller
+            // must Lock it before foreach and Unlock it afterwards.
+            return new SelectedThumbnailItemCollectionEnumerator(this, workerId);
         }
 
         #endregion
@@ -330,9 +327,9 @@ namespace Drarivan.ThumbnailXpressSdk
             {
                 throw new System.ArgumentNullException("item", "ThumbnailItem");
             }
-            // Changes to the selection are refused while the shared enumerator is locked, so an
+            // Changes to the selection are refused while an enumerator holds the lock, so an
             // index walk cannot see the list change under it.
-            if (m_SelectedThumbnailItemCollectionEnumerator.IsLocked())
+            if (0 < m_iLockCount)
             {
                 throw new System.InvalidOperationException("SelectedThumbnailItemCollectionEnumerator is Locked");
             }
@@ -482,7 +479,7 @@ namespace Drarivan.ThumbnailXpressSdk
             {
                 throw new System.ArgumentNullException("item", "ThumbnailItem");
             }
-            if (m_SelectedThumbnailItemCollectionEnumerator.IsLocked())
+            if (0 < m_iLockCount)
             {
                 throw new System.InvalidOperationException("SelectedThumbnailItemCollectionEnumerator is Locked");
             }
@@ -529,7 +526,7 @@ namespace Drarivan.ThumbnailXpressSdk
             {
                 throw new System.ArgumentNullException("item", "ThumbnailItem");
             }
-            if (m_SelectedThumbnailItemCollectionEnumerator.IsLocked())
+            if (0 < m_iLockCount)
             {
                 throw new System.InvalidOperationException("SelectedThumbnailItemCollectionEnumerator is Locked");
             }
@@ -572,7 +569,7 @@ namespace Drarivan.ThumbnailXpressSdk
         ///
         public virtual void RemoveAt(int collectionIndex)
         {
-            if (m_SelectedThumbnailItemCollectionEnumerator.IsLocked())
+            if (0 < m_iLockCount)
             {
                 throw new System.InvalidOperationException("SelectedThumbnailItemCollectionEnumerator is Locked");
             }
@@ -605,22 +602,20 @@ namespace Drarivan.ThumbnailXpressSdk
         /// 
         public new void Clear()
         {
-            if (m_SelectedThumbnailItemCollectionEnumerator.IsLocked())
+            if (0 < m_iLockCount)
             {
                 throw new System.InvalidOperationException("SelectedThumbnailItemCollectionEnumerator is Locked");
             }
 
             int iReturn = 0;
-            ErrorInfo errorInfo = new ErrorInfo();
 
-            // This native call takes no ErrorInfo, so on failure the error passed on is the empty
-            // one created above.
+            // This native call takes no ErrorInfo, so a failure is reported by message.
             iReturn = WorkerImports.TN_ClearSelectedItems(this.workerId);
             System.GC.KeepAlive(this);
 
             if (0 == iReturn)
             {
-                throw ErrorHandler.HandleLibraryError(errorInfo);
+                throw ErrorHandler.HandleLibraryError("Clear failed.");
             }
         }
 

@@ -41,22 +41,10 @@ namespace Drarivan.ThumbnailXpressSdk
 		/// 
 		internal SelectedThumbnailItemCollectionEnumerator(SelectedThumbnailItemCollection collection, System.IntPtr workerId)
 		{
-			// The collection creates one enumerator and hands out that same instance, so lock
-			// state and index are shared by every caller of GetEnumerator.
+			// The collection makes a new enumerator for every GetEnumerator call, so each has its
+			// own index; the collection counts the ones that hold the lock.
 			this.m_collection = collection;
 			this.m_workerId = workerId;
-		}
-
-		/// <summary>
-		/// Returns whether or not the enumerator has been locked.
-		/// </summary>
-		/// 
-		/// <returns><b>True</b> if the enumerator has been locked, <b>false</b> otherwise.
-		/// </returns>
-		/// 
-		internal bool IsLocked()
-		{
-			return this.m_bLocked;
 		}
 
 		#endregion
@@ -224,7 +212,13 @@ namespace Drarivan.ThumbnailXpressSdk
 			}
 			// The flag is set only after success, so a failed native lock leaves the enumerator
 			// unlocked and unusable.
+			if (false == this.m_bLocked)
+			{
+				this.m_collection.m_iLockCount++;
+			}
 			this.m_bLocked = true;
+			// Each Lock starts a new pass from before the first item.
+			this.m_iIndex = -1;
 		}
 
         
@@ -256,6 +250,7 @@ namespace Drarivan.ThumbnailXpressSdk
 			// If the native unlock fails, the exception leaves the flag true and Add, Insert,
 			// Remove and Clear stay blocked.
 			this.m_bLocked = false;
+			this.m_collection.m_iLockCount--;
 		}
 
 		#endregion

@@ -8,15 +8,16 @@ namespace Drarivan.ThumbnailXpressSdk
 	/// </summary>
 	public class ThumbnailItemCollection : CollectionBase
 	{
-		private ThumbnailItemCollectionEnumerator m_ThumbnailItemCollectionEnumerator;
+		/// <summary>
+		/// How many of this collection's enumerators hold the library lock; every mutation is
+		/// refused while any does.
+		/// </summary>
+		internal int m_iLockCount = 0;
 		private IntPtr workerId = IntPtr.Zero;
 		
 		internal ThumbnailItemCollection(IntPtr instanceId) 
 		{
 			workerId = instanceId;
-			// One enumerator instance is created here and handed out by every GetEnumerator call.
-			// Its lock state therefore governs all mutations of this collection.
-			m_ThumbnailItemCollectionEnumerator = new ThumbnailItemCollectionEnumerator(this, instanceId);
 		}
 		internal ThumbnailItem GetItemFromID(int ItemID)
 		{
@@ -51,7 +52,8 @@ namespace Drarivan.ThumbnailXpressSdk
 		/// The enumerator can be locked & unlocked.
 		/// </summary>
 		public virtual ThumbnailItemCollectionEnumerator GetEnumerator() {
-			return m_ThumbnailItemCollectionEnumerator;
+			// A new enumerator each call, with its own position.
+			return new ThumbnailItemCollectionEnumerator(this, workerId);
 		}
 		/// <summary>
 		/// Gets the number of items in the collection
@@ -82,10 +84,10 @@ namespace Drarivan.ThumbnailXpressSdk
 		/// </summary>
 		public int AddItemsFromFile(string filename, int collectionIndex, bool expandMultiPage)
 		{
-			// Adding is refused while the shared enumerator is locked, so a locked for-each never
+			// Adding is refused while an enumerator holds the lock, so a locked for-each never
 			// sees the native list change underneath it. The other methods that change the list
 			// use the same guard.
-			if (m_ThumbnailItemCollectionEnumerator.IsLocked())
+			if (0 < m_iLockCount)
 				throw new InvalidOperationException("ThumbnailItemCollectionEnumerator is Locked");
 			
 			int RetVal = 0;
@@ -115,7 +117,7 @@ namespace Drarivan.ThumbnailXpressSdk
 		/// </summary>
 		public int AddItemsFromDirectory(string directory, int collectionIndex)
 		{
-			if (m_ThumbnailItemCollectionEnumerator.IsLocked())
+			if (0 < m_iLockCount)
 				throw new InvalidOperationException("ThumbnailItemCollectionEnumerator is Locked");
 			
 			int RetVal = 0;
@@ -151,7 +153,7 @@ namespace Drarivan.ThumbnailXpressSdk
 		{
 			if (item == null)
 				throw new ArgumentNullException("item", "ThumbnailItem");
-			if (m_ThumbnailItemCollectionEnumerator.IsLocked())
+			if (0 < m_iLockCount)
 				throw new InvalidOperationException("ThumbnailItemCollectionEnumerator is Locked");
 			// A stream item must carry a UserTag. Insert caches a non-null tag under the ID the
 			// item gets, and the tag is the only managed data tied to that ID.
@@ -348,7 +350,7 @@ namespace Drarivan.ThumbnailXpressSdk
 		{
 			if (item == null) 
 				throw new ArgumentNullException("item", "ThumbnailItem");
-			if (m_ThumbnailItemCollectionEnumerator.IsLocked())
+			if (0 < m_iLockCount)
 				throw new InvalidOperationException("ThumbnailItemCollectionEnumerator is Locked");
 
 			int RetVal = 0;
@@ -399,7 +401,7 @@ namespace Drarivan.ThumbnailXpressSdk
 		{
 			if (item == null) 
 				throw new ArgumentNullException("item", "ThumbnailItem");
-			if (m_ThumbnailItemCollectionEnumerator.IsLocked())
+			if (0 < m_iLockCount)
 				throw new InvalidOperationException("ThumbnailItemCollectionEnumerator is Locked");
 		
 			int RetVal = 0;
@@ -429,7 +431,7 @@ namespace Drarivan.ThumbnailXpressSdk
 		/// </summary>
 		public virtual void RemoveAt(int collectionIndex) 
 		{
-			if (m_ThumbnailItemCollectionEnumerator.IsLocked())
+			if (0 < m_iLockCount)
 				throw new InvalidOperationException("ThumbnailItemCollectionEnumerator is Locked");
 
 			int RetVal = 0;
@@ -463,23 +465,28 @@ namespace Drarivan.ThumbnailXpressSdk
 		/// </summary>
 		public void Clear() 
 		{
-			if (m_ThumbnailItemCollectionEnumerator.IsLocked())
+			if (0 < m_iLockCount)
 				throw new InvalidOperationException("ThumbnailItemCollectionEnumerator is Locked");
 			int RetVal=0;
-			ErrorInfo tErrInfo = new ErrorInfo();
+			ThumbnailItem[] items = new ThumbnailItem[Count];
+			CopyTo(items, 0);
 
 			// This native call takes no error info structure. A failure still throws before the
-			// tag cache is cleared.
+			// tag cache is changed.
 			RetVal  = WorkerImports.TN_ClearItems(workerId);
 			GC.KeepAlive(this);
 			if (RetVal == 0)
 			{
-				throw ErrorHandler.HandleLibraryError(tErrInfo);
+				throw ErrorHandler.HandleLibraryError("Clear failed.");
 			}
 			lock(typeof(CatchItemObjectTags))
 			{
-				// All cached tags are discarded along with the items.
-				CatchItemObjectTags.CacheItemObjectTags.Clear();
+				// The cached tags of these items are discarded along with them. The cache is
+				// shared by every control, so no other tag is touched.
+				foreach (ThumbnailItem item in items)
+				{
+					CatchItemObjectTags.CacheItemObjectTags.Remove(item.ID);
+				}
 			}
 		}
 
@@ -488,7 +495,7 @@ namespace Drarivan.ThumbnailXpressSdk
 		/// </summary>
 		public void Refresh() 
 		{	
-			if (m_ThumbnailItemCollectionEnumerator.IsLocked())
+			if (0 < m_iLockCount)
 				throw new InvalidOperationException("ThumbnailItemCollectionEnumerator is Locked");
 			int RetVal=0;
 			int RefreshedThumbPass = 0;

@@ -82,18 +82,6 @@ namespace Drarivan.ThumbnailXpressSdk
             this.m_workerId = workerId;
         }
 
-        /// <summary>
-        /// Returns whether or not the enumerator has been locked.
-        /// </summary>
-        /// 
-        /// <returns><b>True</b> if the enumerator has been locked, <b>false</b> otherwise.
-        /// </returns>
-        /// 
-        internal bool IsLocked()
-        {
-            return this.m_bLocked;
-        }
-
         #endregion
 
         #region IEnumerator Members
@@ -264,7 +252,14 @@ namespace Drarivan.ThumbnailXpressSdk
                 throw ErrorHandler.HandleLibraryError("TN_EnumeratorLockItemList failed");
             }
             // The flag is set only after success, so a failed lock leaves the enumerator unusable.
+            // The collection counts each enumerator that holds the lock once.
+            if (false == this.m_bLocked)
+            {
+                this.m_collection.m_iLockCount++;
+            }
             this.m_bLocked = true;
+            // Each Lock starts a new pass from before the first item.
+            this.m_iIndex = -1;
         }
 
 
@@ -294,6 +289,7 @@ namespace Drarivan.ThumbnailXpressSdk
             }
             // If the native unlock fails, the exception leaves the flag set.
             this.m_bLocked = false;
+            this.m_collection.m_iLockCount--;
         }
 
         #endregion

@@ -44,12 +44,11 @@ namespace Drarivan.ThumbnailXpressSdk
         /// capacity for every string read back from the library.
         /// </summary>
         internal const int MAX_PATH = 260;
-        private static bool bInit;
         private IntPtr workerId = IntPtr.Zero;
         private IntPtr pegID = IntPtr.Zero;
         /// <summary>
-        /// Static so the delegate given to the library stays reachable for the life of the process.
-        /// It is assigned once, by the first constructor run, and never replaced.
+        /// Static so the delegate given to the library stays reachable after its control is gone.
+        /// Each constructor replaces it with its own, as it replaces the one the library holds.
         /// </summary>
         internal static WorkerImports.DesignRunProc ptrDesignRun;
         internal Licensing prvLicense;
@@ -86,18 +85,13 @@ namespace Drarivan.ThumbnailXpressSdk
             // Load the Worker Dll (Loads the OS specific dll).
             WorkerImports.LoadWorkerDllFromResource();
 
-            // Only the first control constructed in the process creates the delegate, so it is
-            // bound to that instance's OnDesignRun. Every later control passes the same delegate,
-            // and the callback answers with the first control's DesignMode, not its own.
-            if(!bInit)
-            {
-                //
-                // Keep the ptrDesignRun instance ALIVE so that
-                // the GC collectors do not mess up with this pointer.
-                //
-                ptrDesignRun = new WorkerImports.DesignRunProc(OnDesignRun);
-                bInit = true;
-            }
+            // Every control creates its own delegate, bound to its own OnDesignRun, so the
+            // callback answers with this control's DesignMode.
+            //
+            // Keep the ptrDesignRun instance ALIVE so that
+            // the GC collectors do not mess up with this pointer.
+            //
+            ptrDesignRun = new WorkerImports.DesignRunProc(OnDesignRun);
 		    // The design-run callback is registered before TN_Initialize is called, so it is
 		    // already in place when the worker is set up.
 		    int iRet=0;
@@ -168,12 +162,18 @@ namespace Drarivan.ThumbnailXpressSdk
 		protected override void Dispose( bool disposing )
 		{
 			GC.KeepAlive(this);
-            // The tag cache is reached through the type, not through this instance, so disposing
-            // any one control clears the cached tags of every control in the process. Locking on
-            // the type object only serialises against code that locks the same object.
+            // The tag cache is reached through the type and holds the tags of every control in
+            // the process, so only this control's items lose theirs. Locking on the type object
+            // only serialises against code that locks the same object.
             lock (typeof(CatchItemObjectTags))
             {
-                CatchItemObjectTags.CacheItemObjectTags.Clear();
+                if (tnItems != null && workerId != (IntPtr)0)
+                {
+                    for (int i = 0; i < tnItems.Count; i++)
+                    {
+                        CatchItemObjectTags.CacheItemObjectTags.Remove(tnItems[i].ID);
+                    }
+                }
             }
 			// Clean up any resources being used.
 			if( disposing )
@@ -795,7 +795,6 @@ namespace Drarivan.ThumbnailXpressSdk
 			{
 				int iRet=0;
 				int colorIndex;
-                Drarivan.ThumbnailXpressSdk.ErrorInfo errorInfo=new Drarivan.ThumbnailXpressSdk.ErrorInfo();
 				// Convert the Color value to Win32 color
 				colorIndex=ColorTranslator.ToWin32(value);
 
@@ -803,7 +802,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError(errorInfo);
+					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Set CellBorderColor failed.");
 				}
 				
 			}

@@ -38,10 +38,13 @@ namespace Drarivan.ThumbnailXpressSdk
                 case ThumbnailXpressEvents.EventType.Paint:
                     PaintEventInfo paintInfo = (PaintEventInfo)System.Runtime.InteropServices.Marshal.PtrToStructure(EventInfo, typeof(PaintEventInfo));
                     Rectangle paintRect = new Rectangle(paintInfo.left, paintInfo.top, paintInfo.width, paintInfo.height);
-                    // The Graphics wraps the native HDC. It is handed to handlers and is not
-                    // disposed here.
-                    PaintEventArgs paintParams = new PaintEventArgs(Graphics.FromHdc(paintInfo.hDC), paintRect);
-                    txCtl.GeneratePaintEvent(paintParams);
+                    // The Graphics wraps the native HDC. It is handed to handlers and disposed
+                    // once they have run.
+                    using (Graphics paintGraphics = Graphics.FromHdc(paintInfo.hDC))
+                    {
+                        PaintEventArgs paintParams = new PaintEventArgs(paintGraphics, paintRect);
+                        txCtl.GeneratePaintEvent(paintParams);
+                    }
                     break;
                 case ThumbnailXpressEvents.EventType.Error:
                     ErrorEventInfo errorInfo = (ErrorEventInfo)System.Runtime.InteropServices.Marshal.PtrToStructure(EventInfo, typeof(ErrorEventInfo));
