@@ -302,6 +302,9 @@ public class ThumbnailXpressTests
 			en.Unlock();
 			en.Lock();
 			Assert.True(en.MoveNext());
+			int seen = 0;
+			foreach (ThumbnailItem item in items) seen++;
+			Assert.Equal(1, seen);
 			en.Unlock();
 			items.Clear();
 			Assert.Equal(0, items.Count);

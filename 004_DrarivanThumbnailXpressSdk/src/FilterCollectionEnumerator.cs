@@ -12,7 +12,8 @@ namespace Drarivan.ThumbnailXpressSdk
 	{
 		/// <summary>
 		/// The collection that Current and MoveNext index into. Every GetEnumerator call on it
-		/// makes a new enumerator.
+		/// makes a new enumerator, which can be used while any enumerator holds the lock, as in a
+		/// foreach between Lock and Unlock.
 		/// </summary>
 		private FilterCollection m_collection;
 		/// <summary>
@@ -44,7 +45,7 @@ namespace Drarivan.ThumbnailXpressSdk
 		{
 			get
 			{
-				if (false == m_bLocked)
+				if (0 == m_collection.m_iLockCount)
 				{
 					throw new InvalidOperationException("FilterCollectionEnumerator is not Locked");
 				}
@@ -74,7 +75,7 @@ namespace Drarivan.ThumbnailXpressSdk
 		{
 			get
 			{
-				if (false == m_bLocked)
+				if (0 == m_collection.m_iLockCount)
 				{
 					throw new InvalidOperationException("FilterCollectionEnumerator is not Locked");
 				}
@@ -101,7 +102,7 @@ namespace Drarivan.ThumbnailXpressSdk
 		/// <returns>A value indicating whether or not there are any more filter items in the Filter collection.</returns>
 		public bool MoveNext()
 		{
-			if (false == m_bLocked)
+			if (0 == m_collection.m_iLockCount)
 			{
 				throw new InvalidOperationException("FilterCollectionEnumerator is not Locked");
 			}
@@ -127,7 +128,7 @@ namespace Drarivan.ThumbnailXpressSdk
 		/// <A HREF="Drarivan_ThumbnailXpressSdk_FilterCollectionEnumerator_Unlock.htm">Unlock</A> after.</remarks>
 		public void Reset()
 		{
-			if (false == m_bLocked)
+			if (0 == m_collection.m_iLockCount)
 			{
 				throw new InvalidOperationException("FilterCollectionEnumerator is not Locked");
 			}

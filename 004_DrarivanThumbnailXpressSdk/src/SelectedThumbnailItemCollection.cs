@@ -68,7 +68,7 @@ namespace Drarivan.ThumbnailXpressSdk
         public virtual SelectedThumbnailItemCollectionEnumerator GetEnumerator()
         {
             // A new enumerator each call, so nested enumerations keep their own index. A caller
-            // must Lock it before foreach and Unlock it afterwards.
+            // must Lock an enumerator before foreach and Unlock it afterwards.
             return new SelectedThumbnailItemCollectionEnumerator(this, workerId);
         }
 

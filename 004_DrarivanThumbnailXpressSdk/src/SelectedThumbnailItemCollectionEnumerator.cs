@@ -12,7 +12,8 @@ namespace Drarivan.ThumbnailXpressSdk
 	{
 		/// <summary>
 		/// The enumerator reads items by index from the collection, so each Current call queries
-		/// the native engine rather than a local list.
+		/// the native engine rather than a local list. It can be used while any enumerator of the
+		/// collection holds the lock.
 		/// </summary>
 		private SelectedThumbnailItemCollection m_collection;
 		/// <summary>
@@ -66,7 +67,7 @@ namespace Drarivan.ThumbnailXpressSdk
 			get
 			{
 				// Make sure this object has been locked before use.
-				if (false == this.m_bLocked)
+				if (0 == this.m_collection.m_iLockCount)
 				{
 					throw new System.InvalidOperationException("SelectedThumbnailItemCollectionEnumerator is not Locked");
 				}
@@ -107,7 +108,7 @@ namespace Drarivan.ThumbnailXpressSdk
 			get
 			{
 				// Make sure this object has been locked before use.
-				if (false == this.m_bLocked)
+				if (0 == this.m_collection.m_iLockCount)
 				{
 					throw new System.InvalidOperationException("SelectedThumbnailItemCollectionEnumerator is not Locked");
 				}
@@ -140,7 +141,7 @@ namespace Drarivan.ThumbnailXpressSdk
 		public bool MoveNext()
 		{
 			// Make sure this object has been locked before use.
-			if (false == this.m_bLocked)
+			if (0 == this.m_collection.m_iLockCount)
 			{
 				throw new System.InvalidOperationException("SelectedThumbnailItemCollectionEnumerator is not Locked");
 			}
@@ -173,7 +174,7 @@ namespace Drarivan.ThumbnailXpressSdk
 		public void Reset()
 		{
 			// Make sure this object has been locked before use.
-			if (false == this.m_bLocked)
+			if (0 == this.m_collection.m_iLockCount)
 			{
 				throw new System.InvalidOperationException("SelectedThumbnailItemCollectionEnumerator is not Locked");
 			}

@@ -55,7 +55,8 @@ namespace Drarivan.ThumbnailXpressSdk
     public class ThumbnailItemCollectionEnumerator : IEnumerator
     {
         /// <summary>
-        /// The enumerator reads items by index from this collection on every Current call.
+        /// The enumerator reads items by index from this collection on every Current call. It can
+        /// be used while any enumerator of the collection holds the lock.
         /// </summary>
         private ThumbnailItemCollection m_collection;
         /// <summary>
@@ -107,7 +108,7 @@ namespace Drarivan.ThumbnailXpressSdk
             get
             {
                 // Make sure this object has been locked before use.
-                if (false == this.m_bLocked)
+                if (0 == this.m_collection.m_iLockCount)
                 {
                     throw new InvalidOperationException("ThumbnailItemCollectionEnumerator is not Locked");
                 }
@@ -150,7 +151,7 @@ namespace Drarivan.ThumbnailXpressSdk
             get
             {
                 // Make sure this object has been locked before use.
-                if (false == this.m_bLocked)
+                if (0 == this.m_collection.m_iLockCount)
                 {
                     throw new InvalidOperationException("ThumbnailItemCollectionEnumerator is not Locked");
                 }
@@ -182,7 +183,7 @@ namespace Drarivan.ThumbnailXpressSdk
         public bool MoveNext()
         {
             // Make sure this object has been locked before use.
-            if (false == this.m_bLocked)
+            if (0 == this.m_collection.m_iLockCount)
             {
                 throw new InvalidOperationException("ThumbnailItemCollectionEnumerator is not Locked");
             }
@@ -216,7 +217,7 @@ namespace Drarivan.ThumbnailXpressSdk
         public void Reset()
         {
             // Make sure this object has been locked before use.
-            if (false == this.m_bLocked)
+            if (0 == this.m_collection.m_iLockCount)
             {
                 throw new InvalidOperationException("ThumbnailItemCollectionEnumerator is not Locked");
             }
