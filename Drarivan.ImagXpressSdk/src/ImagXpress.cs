@@ -23,7 +23,7 @@ namespace Drarivan.ImagXpressSdk
 		/// <summary>
 		/// The constructor that initializes the component and ensures the correct initialization
 		/// of the worker DLL.
-		/// InitComponent(null) implies an 'ADD' call
+		/// Initialize(null) implies an 'ADD' call
 		/// </summary>
         public ImagXpress()
         {
@@ -32,7 +32,7 @@ namespace Drarivan.ImagXpressSdk
 		/// <summary>
 		/// The constructor that initializes the component and ensures the correct initialization
 		/// of the worker DLL.
-		/// InitComponent(container) implies an 'ADD' call
+		/// Initialize(container) implies an 'ADD' call
 		/// </summary>
 		public ImagXpress(System.ComponentModel.IContainer container)
 		{
@@ -47,7 +47,6 @@ namespace Drarivan.ImagXpressSdk
 		{
 			lock(dllProtector)
 			{
-				WorkerImports worker = new WorkerImports();
 				//Ensure our Dll has been loaded successfully.
 				WorkerImports.LoadWorkerDllFromResource();
 
@@ -267,7 +266,7 @@ namespace Drarivan.ImagXpressSdk
 				// When not attached, the getter returns false without touching the native side.
 				if (IsAttached)
 				{
-					Drarivan.ImagXpressSdk.Result result = 0;
+					Result result = 0;
 					if ((result = WorkerImports.IX_GetDebug(_worker, out isEnabled)) != 0)
 					{
 						ErrorHandler.HandleError(this, result);
@@ -283,7 +282,7 @@ namespace Drarivan.ImagXpressSdk
 			{
 				if (IsAttached)
 				{
-					Drarivan.ImagXpressSdk.Result result = 0;
+					Result result = 0;
 					if ((result = WorkerImports.IX_SetDebug(_worker, value)) != 0)
 					{
 						ErrorHandler.HandleError(this, result);
@@ -304,7 +303,7 @@ namespace Drarivan.ImagXpressSdk
 		{
 			get
 			{
-				Drarivan.ImagXpressSdk.Result result = 0;
+				Result result = 0;
 				IntPtr strPtr = IntPtr.Zero;
 				string returnString = String.Empty;
 				if (IsAttached)
@@ -325,7 +324,7 @@ namespace Drarivan.ImagXpressSdk
 			{
 				if (IsAttached)
 				{
-					Drarivan.ImagXpressSdk.Result result = 0;
+					Result result = 0;
 					if ((result = WorkerImports.IX_SetDebugLogFile(_worker, value)) != 0)
 					{
 						ErrorHandler.HandleError(this, result);
@@ -346,7 +345,7 @@ namespace Drarivan.ImagXpressSdk
 		{
 			get
 			{
-				Drarivan.ImagXpressSdk.Result result = 0;
+				Result result = 0;
 				// Production is what an unattached instance reports.
 				DebugErrorLevel errorLevel = DebugErrorLevel.Production;
 				if (IsAttached)
@@ -372,7 +371,7 @@ namespace Drarivan.ImagXpressSdk
 					{
 						if (IsAttached)
 						{
-							Drarivan.ImagXpressSdk.Result result = 0;
+							Result result = 0;
 							if ((result = WorkerImports.IX_SetErrorLevel(_worker, value)) != 0)
 							{
 								ErrorHandler.HandleError(this, result);
@@ -417,7 +416,7 @@ namespace Drarivan.ImagXpressSdk
 
 					ArgumentOutOfRangeException argException = new ArgumentOutOfRangeException(exceptionMessage);
 
-					ErrorHandler.HandleError(this, Drarivan.ImagXpressSdk.Result.ErrorInvalidOption, 
+					ErrorHandler.HandleError(this, Result.ErrorInvalidOption, 
 						exceptionMessage, argException);
 				}
 

@@ -49,10 +49,10 @@ namespace Drarivan.ImagXpressSdk
 		internal bool cosited;
 		internal int chrominance;
 		internal int luminance;
-		internal Drarivan.ImagXpressSdk.SubSampling subSampling;
+		internal SubSampling subSampling;
 		internal bool progressive;
 		internal bool grayscale;
-		internal Drarivan.ImagXpressSdk.ColorSpace colorSpace;
+		internal ColorSpace colorSpace;
 	}
 
 	internal struct SaveOptionsLjpData
@@ -83,7 +83,7 @@ namespace Drarivan.ImagXpressSdk
 
 		internal bool swapBlackAndWhite;
 		internal Compression compression;
-		internal Drarivan.ImagXpressSdk.ColorSpace colorSpace;
+		internal ColorSpace colorSpace;
 		internal bool multiPage;
 	}
 	
@@ -109,16 +109,16 @@ namespace Drarivan.ImagXpressSdk
 	internal struct SaveOptionsPortableData
 	{
 
-		internal Drarivan.ImagXpressSdk.PortableType type;
+		internal PortableType type;
 	}
 
 	internal struct SaveOptionsTiffData
 	{
 
-		internal Drarivan.ImagXpressSdk.ByteOrder byteOrder;
+		internal ByteOrder byteOrder;
 		internal int rowsPerStrip;
-		internal Drarivan.ImagXpressSdk.Compression compression;
-		internal Drarivan.ImagXpressSdk.ColorSpace colorSpace;
+		internal Compression compression;
+		internal ColorSpace colorSpace;
 		internal bool multiPage;
 		/// <summary>
 		/// dwIFDOffset is meant to be read only when bUseIFDOffset is true.
