@@ -1,7 +1,7 @@
 /*
  * Stand-in for the native ImagXpress imaging engine (Drarivan.ImagXpress10.Common.10.0.21.0.ssm),
- * which cannot be had. It implements the IX_ functions that Drarivan.ImagXpressSdk calls; each returns a Result:
- * 0 for success, 1 an invalid option, 2 an invalid handle, 3 a file that cannot be found, 4 a file
+ * which cannot be had. It implements the IX_ functions that Drarivan.ImagXpressSdk calls; each
+ * returns a Result: 0 for success, 1 an invalid option, 2 an invalid handle, 3 a file that cannot be found, 4 a file
  * that is not a picture it can read.
  *
  * What it does: keeps each workspace's settings (debug, log file, error level, progress percent

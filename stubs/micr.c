@@ -1,8 +1,8 @@
 /*
  * Stand-in for the native MICR engine (Drarivan.MICRXpress1.Common.1.0.19.0.ssm), which cannot be
- * had. It implements the Worker functions that part 002 calls: 0 is success, 15001 a bad argument,
- * 15002 a negative area, 15003 a picture it cannot take, 15004 an index out of range and 15005
- * "no MICR text found".
+ * had. It implements the Worker functions that Drarivan.MicrXpressSdk calls: 0 is success, 15001
+ * a bad argument, 15002 a negative area, 15003 a picture it cannot take, 15004 an index out of
+ * range and 15005 "no MICR text found".
  *
  * What it does: a plain engine that reads what it was taught. It takes the ink (the dark pixels)
  * of a 1, 8 or 24 bpp picture, given as bits or as a packed DIB (BITMAPINFOHEADER, palette, rows),

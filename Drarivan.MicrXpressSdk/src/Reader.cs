@@ -97,8 +97,7 @@ namespace Drarivan.MicrXpressSdk
 			// not resent.
 			WriteParameters();
 
-			int res = 0;
-			res = WorkerImports.WorkerAnalyzeField(workerID, handle);
+			int res = WorkerImports.WorkerAnalyzeField(workerID, handle);
 			switch(res)
 			{
 				case 0:
@@ -111,15 +110,15 @@ namespace Drarivan.MicrXpressSdk
 					break;
 			}
 
-			TextBlockResult res1 = new TextBlockResult();
+			TextBlockResult blockResult = new TextBlockResult();
 			// Results are read back from the worker only when it reported a normal result, so an
 			// empty block never queries stale line data.
 			if(res != 15005)
 			{
-				res1.FillResult(workerID);
+				blockResult.FillResult(workerID);
 			}
 
-			return res1;
+			return blockResult;
 		}
 		
 		/// <summary>
@@ -170,27 +169,23 @@ namespace Drarivan.MicrXpressSdk
 					break;
 					
 				default:
-					throw new BitDepthException(Drarivan.MicrXpressSdk.Properties.Resources.InvalidBitmap);
+					throw new BitDepthException(Resources.InvalidBitmap);
 			}
 
 			WriteParameters();
-			IntPtr VoidPtr;
 			
-			Rectangle rect;
-			rect = new Rectangle(0, 0, bitmap.Width, bitmap.Height);
-			BitmapData GdiBitmapData;
+			Rectangle rect = new Rectangle(0, 0, bitmap.Width, bitmap.Height);
 			// The pixels stay locked only for the native call and are unlocked before any error is
 			// raised. If the native call itself throws, UnlockBits is skipped.
-			GdiBitmapData = bitmap.LockBits(rect, ImageLockMode.ReadOnly, bitmap.PixelFormat);
+			BitmapData bitmapData = bitmap.LockBits(rect, ImageLockMode.ReadOnly, bitmap.PixelFormat);
 			
-			RGBQUAD[] GdiConvert = null;
+			RGBQUAD[] colorTable = null;
 			// Only indexed formats need a palette; 24bpp passes a null colour table.
 			if(iBitdepth < 24)
-				GdiConvert = TranslateToGDIColorTable(bitmap.Palette);
-			VoidPtr = GdiBitmapData.Scan0;
-			res = WorkerImports.WorkerAnalyzeFieldBitmap(workerID, iBitdepth, GdiBitmapData.Height, bitmap.Width, GdiBitmapData.Stride, iNegativeImage,
-				(int)bitmap.HorizontalResolution, (int)bitmap.VerticalResolution, VoidPtr, bitmap.Palette.Entries.GetLength(0), GdiConvert);
-			bitmap.UnlockBits(GdiBitmapData);
+				colorTable = TranslateToGDIColorTable(bitmap.Palette);
+			res = WorkerImports.WorkerAnalyzeFieldBitmap(workerID, iBitdepth, bitmapData.Height, bitmap.Width, bitmapData.Stride, iNegativeImage,
+				(int)bitmap.HorizontalResolution, (int)bitmap.VerticalResolution, bitmapData.Scan0, bitmap.Palette.Entries.GetLength(0), colorTable);
+			bitmap.UnlockBits(bitmapData);
 			switch(res)
 			{
 				case 0:
@@ -201,13 +196,13 @@ namespace Drarivan.MicrXpressSdk
 					break;
 			}
 
-			TextBlockResult res1 = new TextBlockResult();
+			TextBlockResult blockResult = new TextBlockResult();
 			if(res != 15005)
 			{
-				res1.FillResult(workerID);
+				blockResult.FillResult(workerID);
 			}
 
-			return res1;
+			return blockResult;
 		}
 		
 		/// <summary>
@@ -219,17 +214,17 @@ namespace Drarivan.MicrXpressSdk
 			int iSize = colorPalette.Entries.GetLength(0);
 			if (iSize == 0)
 				return null;
-			RGBQUAD[] GdiColorTable = new RGBQUAD[iSize];
+			RGBQUAD[] colorTable = new RGBQUAD[iSize];
 			// Indexes the result by the palette index, which assumes the palette array starts at
 			// zero.
 			for (int i = colorPalette.Entries.GetLowerBound(0); i <= colorPalette.Entries.GetUpperBound(0); i++)
 			{
-				GdiColorTable[i].rgbBlue = colorPalette.Entries[i].B;
-				GdiColorTable[i].rgbGreen = colorPalette.Entries[i].G;
-				GdiColorTable[i].rgbRed = colorPalette.Entries[i].R;
-				GdiColorTable[i].rgbReserved = 0;
+				colorTable[i].rgbBlue = colorPalette.Entries[i].B;
+				colorTable[i].rgbGreen = colorPalette.Entries[i].G;
+				colorTable[i].rgbRed = colorPalette.Entries[i].R;
+				colorTable[i].rgbReserved = 0;
 			}
-			return GdiColorTable;
+			return colorTable;
 		}
 
 		/// <summary>
@@ -244,17 +239,16 @@ namespace Drarivan.MicrXpressSdk
 			// the worker.
 			WriteParameters();
 
-			int res = 0;
-			res = WorkerImports.WorkerAnalyzeCharacter(workerID, handle);
+			int res = WorkerImports.WorkerAnalyzeCharacter(workerID, handle);
 			if(res != 0)
 			{
 				ErrorHandler.HandleError(res);
 			}
 
-			CharacterResult res1 = new CharacterResult();
-			res1.FillResult(workerID);
+			CharacterResult characterResult = new CharacterResult();
+			characterResult.FillResult(workerID);
 
-			return res1;
+			return characterResult;
 		}
 		
 		/// <summary>
@@ -285,10 +279,10 @@ namespace Drarivan.MicrXpressSdk
 			// first.
 			if(bitmap.PixelFormat == PixelFormat.Format1bppIndexed) 
 			{
-				Rectangle br = new Rectangle(0, 0, bitmap.Width, bitmap.Height);
+				Rectangle rect = new Rectangle(0, 0, bitmap.Width, bitmap.Height);
 				// Locked read-write even though the pixels are only passed to the worker for
 				// reading.
-				BitmapData bd = bitmap.LockBits(br, ImageLockMode.ReadWrite, PixelFormat.Format1bppIndexed);
+				BitmapData bitmapData = bitmap.LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format1bppIndexed);
 							
 				int iNegativeImage = 0;
 				// The foreground is only worked out for a two-entry palette; any other palette is
@@ -300,8 +294,8 @@ namespace Drarivan.MicrXpressSdk
 					//
 					// See if the first is lighter than the second,
 					// if it is then the first entry is the foreground color.
-					Color color0 = (Color)bitmap.Palette.Entries.GetValue(0);
-					Color color1 = (Color)bitmap.Palette.Entries.GetValue(1);
+					Color color0 = bitmap.Palette.Entries[0];
+					Color color1 = bitmap.Palette.Entries[1];
 					// If the first palette colour is brighter, the image is passed as negative
 					// (1); equal brightness counts as positive.
 					if(color0.GetBrightness() > color1.GetBrightness())
@@ -310,8 +304,8 @@ namespace Drarivan.MicrXpressSdk
 					}
 				}
 				// As with field analysis, UnlockBits is skipped if the native call throws.
-				int res = WorkerImports.WorkerAnalyzeCharacterBitmap1bpp(workerID, bd.Height, bitmap.Width, bd.Stride, iNegativeImage, bd.Scan0);
-				bitmap.UnlockBits(bd);
+				int res = WorkerImports.WorkerAnalyzeCharacterBitmap1bpp(workerID, bitmapData.Height, bitmap.Width, bitmapData.Stride, iNegativeImage, bitmapData.Scan0);
+				bitmap.UnlockBits(bitmapData);
 				if(res != 0)
 				{
 					ErrorHandler.HandleError(res);
@@ -319,13 +313,13 @@ namespace Drarivan.MicrXpressSdk
 			}
 			else
 			{
-				throw new BitDepthException(Drarivan.MicrXpressSdk.Properties.Resources.InvalidBitmap);
+				throw new BitDepthException(Resources.InvalidBitmap);
 			}
 
-			CharacterResult res1 = new CharacterResult();
+			CharacterResult characterResult = new CharacterResult();
 			// The character result is read from the worker state that the call above left behind.
-			res1.FillResult(workerID);
-			return res1;
+			characterResult.FillResult(workerID);
+			return characterResult;
 		}
 
 		/// <summary>
@@ -339,8 +333,7 @@ namespace Drarivan.MicrXpressSdk
 		{
 			WriteParameters();
 
-			int res = 0;
-			res = WorkerImports.WorkerTrainCharacter(workerID, handle, character, trainType);
+			int res = WorkerImports.WorkerTrainCharacter(workerID, handle, character, trainType);
 			if(res != 0)
 			{
 				ErrorHandler.HandleError(res);
@@ -384,25 +377,21 @@ namespace Drarivan.MicrXpressSdk
 		{
 			get
 			{
-				int res = 0;
 				int x;
 				int y;
 				int width;
 				int height;
-				res = WorkerImports.WorkerGetArea(workerID, out x, out y, out width, out height);
+				int res = WorkerImports.WorkerGetArea(workerID, out x, out y, out width, out height);
 				if(res != 0)
 				{
 					ErrorHandler.HandleError(res);
 				}
 
-				Rectangle res1 = new Rectangle(x, y, width, height);
-
-				return res1;
+				return new Rectangle(x, y, width, height);
 			}
 			set
 			{
-				int res = 0;
-				res = WorkerImports.WorkerSetArea(workerID, value.X, value.Y, value.Width, value.Height);
+				int res = WorkerImports.WorkerSetArea(workerID, value.X, value.Y, value.Width, value.Height);
 				// 15002 is the worker's code for a negative position or size, so it is raised as
 				// an argument error rather than going through the shared handler.
 				if(res == 15002)
@@ -432,9 +421,8 @@ namespace Drarivan.MicrXpressSdk
 		{
 			get 
 			{
-				int res = 0;
 				int iMinCharConf;
-				res = WorkerImports.WorkerGetMinimumCharacterConfidence(workerID, out iMinCharConf);
+				int res = WorkerImports.WorkerGetMinimumCharacterConfidence(workerID, out iMinCharConf);
 				if(res != 0)
 				{
 					ErrorHandler.HandleError(res);
@@ -449,8 +437,7 @@ namespace Drarivan.MicrXpressSdk
 				{
 					throw new ArgumentOutOfRangeException("value");
 				}
-				int res = 0;
-				res = WorkerImports.WorkerSetMinimumCharacterConfidence(workerID, value);
+				int res = WorkerImports.WorkerSetMinimumCharacterConfidence(workerID, value);
 				if(res != 0)
 				{
 					ErrorHandler.HandleError(res);
@@ -470,9 +457,8 @@ namespace Drarivan.MicrXpressSdk
 		{
 			get
 			{
-				int res = 0;
 				int rejectChar;
-				res = WorkerImports.WorkerGetRejectCharacter(workerID, out rejectChar);
+				int res = WorkerImports.WorkerGetRejectCharacter(workerID, out rejectChar);
 				if(res != 0)
 				{
 					ErrorHandler.HandleError(res);
@@ -488,9 +474,7 @@ namespace Drarivan.MicrXpressSdk
 					throw new ArgumentOutOfRangeException("value");
 				}
 				
-				int res = 0;
-				int result = Convert.ToInt32(value);
-				res = WorkerImports.WorkerSetRejectCharacter(this.workerID, result);
+				int res = WorkerImports.WorkerSetRejectCharacter(this.workerID, Convert.ToInt32(value));
 				if(res != 0)
 				{
 					ErrorHandler.HandleError(res);

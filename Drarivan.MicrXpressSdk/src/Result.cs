@@ -33,12 +33,12 @@ namespace Drarivan.MicrXpressSdk
 		/// Reads the character the worker has selected.
 		/// </summary>
 		[EditorBrowsable(EditorBrowsableState.Never)]
-		internal void FillResult(IntPtr MicrXpressId)
+		internal void FillResult(IntPtr micrXpressId)
 		{
 			int code, left, top, width, height;
-			int res = WorkerImports.WorkerGetCharacterCode(MicrXpressId, out code);
-			if (res == 0) res = WorkerImports.WorkerGetCharacterConfidence(MicrXpressId, out m_Confidence);
-			if (res == 0) res = WorkerImports.WorkerGetCharacterArea(MicrXpressId, out left, out top, out width, out height);
+			int res = WorkerImports.WorkerGetCharacterCode(micrXpressId, out code);
+			if (res == 0) res = WorkerImports.WorkerGetCharacterConfidence(micrXpressId, out m_Confidence);
+			if (res == 0) res = WorkerImports.WorkerGetCharacterArea(micrXpressId, out left, out top, out width, out height);
 			else left = top = width = height = 0;
 			if (res != 0)
 			{

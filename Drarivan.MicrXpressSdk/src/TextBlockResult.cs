@@ -47,7 +47,7 @@ namespace Drarivan.MicrXpressSdk
 						{
 							sb.Append("\r\n");
 						}
-						TextLineResult textLine = (TextLineResult)this.m_TextLines.GetValue(i);
+						TextLineResult textLine = this.m_TextLines[i];
 						sb.Append(textLine.Text);
 					}
 				}
@@ -117,7 +117,7 @@ namespace Drarivan.MicrXpressSdk
 				{
 					for(int i=0 ; i<this.m_TextLines.Length ; i++)
 					{
-						TextLineResult tlResult = (TextLineResult)this.m_TextLines.GetValue(i);
+						TextLineResult tlResult = this.m_TextLines[i];
 						// add this text line's rect to the total
 						// so when we finish we have a total rectangle
 						if(r == Rectangle.Empty)
@@ -211,30 +211,29 @@ namespace Drarivan.MicrXpressSdk
 			int i;
 			// Copies all entries except the one at index into an array one shorter. Deleting the
 			// last line leaves an empty array rather than null.
-			TextLineResult[] tl = new TextLineResult[this.m_TextLines.Length-1];
+			TextLineResult[] textLines = new TextLineResult[this.m_TextLines.Length-1];
 			for(i=0 ; i<index ; i++)
 			{
-				tl.SetValue(this.m_TextLines.GetValue(i), i);
+				textLines[i] = this.m_TextLines[i];
 			}
 			i++;
 			for( ; i<this.m_TextLines.Length ; i++)
 			{
-				tl.SetValue(this.m_TextLines.GetValue(i), i-1);
+				textLines[i-1] = this.m_TextLines[i];
 			}
-			this.m_TextLines = tl;
+			this.m_TextLines = textLines;
 		}
 
 		#endregion
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
-		internal void FillResult(IntPtr MicrXpressId)
+		internal void FillResult(IntPtr micrXpressId)
 		{
-			int res = 0;
 			int left;
 			int top;
 			int width;
 			int height;
-			res = WorkerImports.WorkerGetTextBlockArea(MicrXpressId, out left, out top, out width, out height);
+			int res = WorkerImports.WorkerGetTextBlockArea(micrXpressId, out left, out top, out width, out height);
 			if(res != 0)
 			{
 				ErrorHandler.HandleError(res);
@@ -242,7 +241,7 @@ namespace Drarivan.MicrXpressSdk
 			this.m_Area = new Rectangle(left, top, width, height);
 			
 			int numberTextLines = 0;
-			res = WorkerImports.WorkerGetTextBlockNumberTextLines(MicrXpressId, out numberTextLines);
+			res = WorkerImports.WorkerGetTextBlockNumberTextLines(micrXpressId, out numberTextLines);
 			if(res != 0)
 			{
 				ErrorHandler.HandleError(res);
@@ -263,14 +262,14 @@ namespace Drarivan.MicrXpressSdk
 				{
 					// Each line must be selected in the worker before it is read;
 					// TextLineResult.FillResult reads whatever line is currently selected.
-					res = WorkerImports.WorkerSelectTextLine(MicrXpressId, i);
+					res = WorkerImports.WorkerSelectTextLine(micrXpressId, i);
 					if(res != 0)
 					{
 						ErrorHandler.HandleError(res);
 					}
 					TextLineResult textLine = new TextLineResult();
-					this.m_TextLines.SetValue(textLine, i);
-					textLine.FillResult(MicrXpressId);
+					this.m_TextLines[i] = textLine;
+					textLine.FillResult(micrXpressId);
 					totalConfidence += textLine.Confidence;
 				}
 				// The saved confidence is the truncated mean of the line confidences; the

@@ -48,7 +48,7 @@ namespace Drarivan.MicrXpressSdk
 				{
 					for(int i=0 ; i<this.characters.Length ; i++)
 					{
-						CharacterResult charResult = (CharacterResult)this.characters.GetValue(i);
+						CharacterResult charResult = this.characters[i];
 						sb.Append(charResult.Text);
 					}
 				}
@@ -107,7 +107,7 @@ namespace Drarivan.MicrXpressSdk
 				{
 					for(int i=0 ; i<this.characters.Length ; i++)
 					{
-						CharacterResult charResult = (CharacterResult)this.characters.GetValue(i);
+						CharacterResult charResult = this.characters[i];
 						if(r == Rectangle.Empty)
 						{
 							r = charResult.Area;
@@ -165,11 +165,11 @@ namespace Drarivan.MicrXpressSdk
 		{
 			if(index < 0)
 			{
-				throw new ArgumentOutOfRangeException("index", Drarivan.MicrXpressSdk.Properties.Resources.InvalidIndex);
+				throw new ArgumentOutOfRangeException("index", Resources.InvalidIndex);
 			}
 			if(index >= this.NumberCharacters)
 			{
-				throw new ArgumentOutOfRangeException("index", Drarivan.MicrXpressSdk.Properties.Resources.InvalidIndex);
+				throw new ArgumentOutOfRangeException("index", Resources.InvalidIndex);
 			}
 			return this.characters[index];
 		}
@@ -193,11 +193,11 @@ namespace Drarivan.MicrXpressSdk
 		{
 			if(index < 0)
 			{
-				throw new ArgumentOutOfRangeException("index", Drarivan.MicrXpressSdk.Properties.Resources.InvalidIndex);
+				throw new ArgumentOutOfRangeException("index", Resources.InvalidIndex);
 			}
 			if(index >= this.NumberCharacters)
 			{
-				throw new ArgumentOutOfRangeException("index", Drarivan.MicrXpressSdk.Properties.Resources.InvalidIndex);
+				throw new ArgumentOutOfRangeException("index", Resources.InvalidIndex);
 			}
 
 			int i;
@@ -205,12 +205,12 @@ namespace Drarivan.MicrXpressSdk
 			CharacterResult[] charArray = new CharacterResult[this.characters.Length-1];
 			for(i=0 ; i<index ; i++)
 			{
-				charArray.SetValue(this.characters.GetValue(i), i);
+				charArray[i] = this.characters[i];
 			}
 			i++;
 			for( ; i<this.characters.Length ; i++)
 			{
-				charArray.SetValue(this.characters.GetValue(i), i-1);
+				charArray[i-1] = this.characters[i];
 			}
 			this.characters = charArray;
 			// the TextLine has changed and the micrfields are no longer valid
@@ -387,14 +387,13 @@ namespace Drarivan.MicrXpressSdk
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
-		internal void FillResult(IntPtr MicrXpressId)
+		internal void FillResult(IntPtr micrXpressId)
 		{
-			int res = 0;
 			int left;
 			int top;
 			int width;
 			int height;
-			res = WorkerImports.WorkerGetTextLineArea(MicrXpressId, out left, out top, out width, out height);
+			int res = WorkerImports.WorkerGetTextLineArea(micrXpressId, out left, out top, out width, out height);
 			if(res != 0)
 			{
 				ErrorHandler.HandleError(res);
@@ -402,7 +401,7 @@ namespace Drarivan.MicrXpressSdk
 			this.m_Area = new Rectangle(left, top, width, height);
 			
 			int numberCharacters = 0;
-			res = WorkerImports.WorkerGetTextLineNumberCharacters(MicrXpressId, out numberCharacters);
+			res = WorkerImports.WorkerGetTextLineNumberCharacters(micrXpressId, out numberCharacters);
 			if(res != 0)
 			{
 				ErrorHandler.HandleError(res);
@@ -421,14 +420,14 @@ namespace Drarivan.MicrXpressSdk
 					// The character must be selected in the worker before
 					// CharacterResult.FillResult reads it; the loop's order sets the character
 					// indices.
-					res = WorkerImports.WorkerSelectCharacter(MicrXpressId, i);
+					res = WorkerImports.WorkerSelectCharacter(micrXpressId, i);
 					if(res != 0)
 					{
 						ErrorHandler.HandleError(res);
 					}
 					CharacterResult character = new CharacterResult();
-					this.characters.SetValue(character, i);
-					character.FillResult(MicrXpressId);
+					this.characters[i] = character;
+					character.FillResult(micrXpressId);
 					totalConfidence += character.Confidence;
 				}
 				totalConfidence /= numberCharacters;
