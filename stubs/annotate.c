@@ -1,8 +1,8 @@
 /*
  * Stand-in for the native NotateXpress annotation engine (Drarivan.NotateXpress10.Common.10.0.18.0.ssm),
- * which cannot be had. It implements the Wrkr functions that part 003 calls: 0 is success, 3100
- * no such session, 3101 an invalid argument, 3102 nothing found under the ids or key given, 3103 an
- * item that already exists. Its enum values are those of Drarivan.NotateXpressSdk/src/Enums.cs.
+ * which cannot be had. It implements the Wrkr functions that Drarivan.NotateXpressSdk calls: 0 is
+ * success, 3100 no such session, 3101 an invalid argument, 3102 nothing found under the ids or key
+ * given, 3103 an item that already exists. Its enum values are those of Drarivan.NotateXpressSdk/src/Enums.cs.
  *
  * What it does: keeps each session's settings, default attributes, cursors, menus (items with
  * their text, user values and checked, enabled and visible states), page user data and toolbar

@@ -87,7 +87,7 @@ namespace Drarivan.NotateXpressSdk
 	// a generic variable that is required to be passed, but is not required by the given event
 	private int USELESS_PARAM = 17;
 	// a void ptr that is required to be passed, but is not required by the given event
-	private IntPtr USELESS_PTR = (System.IntPtr)0;
+	private IntPtr USELESS_PTR = IntPtr.Zero;
         #endregion
 
         /// <summary>
@@ -116,9 +116,6 @@ namespace Drarivan.NotateXpressSdk
             // cannot interleave with the resource load or the callback registration of this one.
             lock (thisLock)
             {
-                // construct the worker imports
-                new WorkerImports();
-
                 // load the worker dll from resources
                 WorkerImports.LoadWorkerDllFromResource();
 
@@ -945,13 +942,13 @@ namespace Drarivan.NotateXpressSdk
 					tempElem = AnnEventCurrentLayer.Elements.FindElementID(SequenceNumber);
 					if(tempElem ==null)
 					{
-						long temp_parm;
+						long annotationType;
 						// The worker is asked for the annotation type so that CreateAnElement can
 						// build the matching managed subclass.
-						int RetVal=WorkerImports.WrkrGetObjectAttributeLong(NotateId,Layer,SequenceNumber,(int)NotateTrait.AnnotationType,out temp_parm);
+						int RetVal=WorkerImports.WrkrGetObjectAttributeLong(NotateId,Layer,SequenceNumber,(int)NotateTrait.AnnotationType,out annotationType);
 						if(RetVal !=0)
 						{ErrorHandler.HandleNotateError(RetVal);}
-						CreateAnElement((int)temp_parm,AnnEventCurrentLayer,SequenceNumber);
+						CreateAnElement((int)annotationType,AnnEventCurrentLayer,SequenceNumber);
 					}
 				}
 			}
@@ -1569,14 +1566,14 @@ namespace Drarivan.NotateXpressSdk
 				bool retval;
 				ret = WorkerImports.WrkrGetAllowPaint(NotateId,out retval);
 				if(ret!=0) 
-				{Drarivan.NotateXpressSdk.ErrorHandler.HandleNotateError(ret);}
+				{ErrorHandler.HandleNotateError(ret);}
 				return retval;
 			}
 			set 
 			{
 				int ret;
 				ret = WorkerImports.WrkrSetAllowPaint(NotateId,value);
-				if(ret!=0) {Drarivan.NotateXpressSdk.ErrorHandler.HandleNotateError(ret);}
+				if(ret!=0) {ErrorHandler.HandleNotateError(ret);}
 			}
 		}
 		/// <summary>
@@ -1620,7 +1617,7 @@ namespace Drarivan.NotateXpressSdk
 			set 
 			{
 				int ret = WorkerImports.WrkrSetDefaultAttribute(NotateId,(int)NotateTrait.NotateAnnInteractMode,(int)value); 
-				if(ret!=0) {Drarivan.NotateXpressSdk.ErrorHandler.HandleNotateError(ret);}
+				if(ret!=0) {ErrorHandler.HandleNotateError(ret);}
 			}
 		}
 		/// <summary>
@@ -2276,7 +2273,7 @@ namespace Drarivan.NotateXpressSdk
 			// failure is reported through the error handler rather than returned.
 			ret=WorkerImports.WrkrPageUserDataFind(NotateId, key, out retVal);
 			if(ret!=0)
-				Drarivan.NotateXpressSdk.ErrorHandler.HandleNotateError(ret);
+				ErrorHandler.HandleNotateError(ret);
 			return retVal;
 		}
 		// End UserDataFind
@@ -2296,7 +2293,7 @@ namespace Drarivan.NotateXpressSdk
 			// entry is returned through the out parameter and the value as the result.
 			ret=WorkerImports.WrkrPageUserDataFindFirst(NotateId, out key, out retVal);
 			if(ret!=0)
-				Drarivan.NotateXpressSdk.ErrorHandler.HandleNotateError(ret);
+				ErrorHandler.HandleNotateError(ret);
 			return retVal;
 		}
 		// End UserDataFindFirst
@@ -2312,7 +2309,7 @@ namespace Drarivan.NotateXpressSdk
 			string retVal="";
 			ret=WorkerImports.WrkrPageUserDataFindNext(NotateId, out key, out retVal);
 			if(ret!=0)
-				Drarivan.NotateXpressSdk.ErrorHandler.HandleNotateError(ret);	
+				ErrorHandler.HandleNotateError(ret);	
 			return retVal;
 		}
 		// End UserDataFindNext
@@ -2327,7 +2324,7 @@ namespace Drarivan.NotateXpressSdk
 			// arrives as a non-zero code and goes to the error handler.
 			int ret = WorkerImports.WrkrPageUserDataAdd(NotateId, key, newVal);
 			if(ret!=0)
-				Drarivan.NotateXpressSdk.ErrorHandler.HandleNotateError(ret);
+				ErrorHandler.HandleNotateError(ret);
 		}
 		// End UserDataAdd
 		/// <summary>
@@ -2338,7 +2335,7 @@ namespace Drarivan.NotateXpressSdk
 		{
 			int ret = WorkerImports.WrkrPageUserDataDelete(NotateId, key);
 			if(ret!=0)
-				Drarivan.NotateXpressSdk.ErrorHandler.HandleNotateError(ret);
+				ErrorHandler.HandleNotateError(ret);
 		}
 		#endregion UserData
 

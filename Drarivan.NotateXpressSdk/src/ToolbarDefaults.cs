@@ -111,13 +111,13 @@ namespace Drarivan.NotateXpressSdk
 			get
 			{
 				Int32 error;
-				Int32 style;
+				Int32 height;
 
 				// Without a session there is nothing to query, so 3100 is reported and zero
 				// returned.
 				if (NotateId != 0) 
 				{
-					error = WorkerImports.WrkrGetToolbarHeight(NotateId, out style);
+					error = WorkerImports.WrkrGetToolbarHeight(NotateId, out height);
 
 					// The error handler is called but the value from the out parameter is still
 					// returned, so a failed call can yield whatever the worker wrote.
@@ -126,7 +126,7 @@ namespace Drarivan.NotateXpressSdk
 						ErrorHandler.HandleNotateError(error);
 					}
 
-					return style;
+					return height;
 				}
 				else 
 				{
@@ -161,18 +161,18 @@ namespace Drarivan.NotateXpressSdk
 			get
 			{
 				Int32 error;
-				Int32 style;
+				Int32 width;
 
 				if (NotateId != 0) 
 				{
-					error = WorkerImports.WrkrGetToolbarWidth(NotateId, out style);
+					error = WorkerImports.WrkrGetToolbarWidth(NotateId, out width);
 
 					if (error != 0) 
 					{
 						ErrorHandler.HandleNotateError(error);
 					}
 
-					return style;
+					return width;
 				}
 				else 
 				{
@@ -205,18 +205,18 @@ namespace Drarivan.NotateXpressSdk
 			get
 			{
 				Int32 error;
-				bool style;
+				bool activated;
 
 				if (NotateId != 0) 
 				{
-					error = WorkerImports.WrkrGetToolbarActivated(NotateId, out style);
+					error = WorkerImports.WrkrGetToolbarActivated(NotateId, out activated);
 
 					if (error != 0) 
 					{
 						ErrorHandler.HandleNotateError(error);
 					}
 
-					return style;
+					return activated;
 				}
 				else 
 				{
@@ -249,18 +249,18 @@ namespace Drarivan.NotateXpressSdk
 			get
 			{
 				Int32 error;
-				bool style;
+				bool largeIcons;
 
 				if (NotateId != 0) 
 				{
-					error = WorkerImports.WrkrGetLargeIcons(NotateId, out style);
+					error = WorkerImports.WrkrGetLargeIcons(NotateId, out largeIcons);
 
 					if (error != 0) 
 					{
 						ErrorHandler.HandleNotateError(error);
 					}
 
-					return style;
+					return largeIcons;
 				}
 				else 
 				{
@@ -297,18 +297,18 @@ namespace Drarivan.NotateXpressSdk
 			get
 			{
 				Int32 error;
-				Int32 style;
+				Int32 windowHandle;
 
 				if (NotateId != 0) 
 				{
-					error = WorkerImports.WrkrGetToolbarHwnd(NotateId, out style);
+					error = WorkerImports.WrkrGetToolbarHwnd(NotateId, out windowHandle);
 
 					if (error != 0) 
 					{
 						ErrorHandler.HandleNotateError(error);
 					}
 
-					return style;
+					return windowHandle;
 				}
 				else 
 				{
