@@ -1,7 +1,8 @@
 /*
  * Stand-in for the native ThumbnailXpress engine (Drarivan.ThumbnailXpress3.Common.3.0.20.0.ssm),
- * which cannot be had. It implements the TN_ functions that part 004 calls, with the same calling
- * conventions (nonzero is success; ErrorInfo carries the number and message of a failure).
+ * which cannot be had. It implements the TN_ functions that Drarivan.ThumbnailXpressSdk calls, with
+ * the same calling conventions (nonzero is success; ErrorInfo carries the number and message of a
+ * failure).
  *
  * What it does: keeps each control's settings, items, selection and filters; lists directories
  * through the filters; decodes pictures with libgdiplus (from the file, or from the bytes of a

@@ -193,14 +193,14 @@ namespace Drarivan.ThumbnailXpressSdk
                 array[index + i].SetdelegateSetObjectTag(new ThumbnailItem.delegateSetObjectTag(this.SetObjectTag));
                 // The cache is a shared static, so every read and write of it locks on the same
                 // type object.
-                lock (typeof(CatchItemObjectTags))
+                lock (typeof(ItemObjectTags))
                 {
-                    if (CatchItemObjectTags.CacheItemObjectTags.Contains(array[index + i].ID))
+                    if (ItemObjectTags.CacheItemObjectTags.Contains(array[index + i].ID))
                     {
                         // This goes through the UserTag setter and so calls back into SetObjectTag
                         // and writes the same tag into the cache again. The indexer uses
                         // SetUserTagValueFromCache, which does not.
-                        array[index + i].UserTag = CatchItemObjectTags.CacheItemObjectTags[array[index + i].ID];
+                        array[index + i].UserTag = ItemObjectTags.CacheItemObjectTags[array[index + i].ID];
                     }
                 }
             }
@@ -288,13 +288,13 @@ namespace Drarivan.ThumbnailXpressSdk
                 // use it to cache it's UserTag
                 ThumbnailItem.SetdelegateSetObjectTag(new ThumbnailItem.delegateSetObjectTag(this.SetObjectTag));
 
-                lock (typeof(CatchItemObjectTags))
+                lock (typeof(ItemObjectTags))
                 {
-                    if (CatchItemObjectTags.CacheItemObjectTags.Contains(ThumbnailItem.ID))
+                    if (ItemObjectTags.CacheItemObjectTags.Contains(ThumbnailItem.ID))
                     {
                         // Restores the tag without going through the UserTag setter, which would
                         // write the same value back into the cache.
-                        ThumbnailItem.SetUserTagValueFromCache(CatchItemObjectTags.CacheItemObjectTags[ThumbnailItem.ID]);
+                        ThumbnailItem.SetUserTagValueFromCache(ItemObjectTags.CacheItemObjectTags[ThumbnailItem.ID]);
                     }
                 }
 
@@ -640,9 +640,9 @@ namespace Drarivan.ThumbnailXpressSdk
             // If the UserTag is null then remove the item's cache
             if (null == UserTag)
             {
-                lock (typeof(CatchItemObjectTags))
+                lock (typeof(ItemObjectTags))
                 {
-                    CatchItemObjectTags.CacheItemObjectTags.Remove(ID);
+                    ItemObjectTags.CacheItemObjectTags.Remove(ID);
                 }
             }
             else
@@ -661,9 +661,9 @@ namespace Drarivan.ThumbnailXpressSdk
                 // the tag is not cached.
                 if (0 != iReturn && 0 != iIsValidThumbnailID)
                 {
-                    lock (typeof(CatchItemObjectTags))
+                    lock (typeof(ItemObjectTags))
                     {
-                        CatchItemObjectTags.CacheItemObjectTags[ID] = UserTag;
+                        ItemObjectTags.CacheItemObjectTags[ID] = UserTag;
                     }
                 }
             }

@@ -175,7 +175,7 @@ namespace Drarivan.ThumbnailXpressSdk
 	/// <summary>
 	/// The UserTag of every item in the process, by unique ID; callers lock on this type.
 	/// </summary>
-	internal class CatchItemObjectTags
+	internal class ItemObjectTags
 	{
 		internal static readonly Hashtable CacheItemObjectTags = new Hashtable();
 	}

@@ -632,7 +632,7 @@ namespace Drarivan.ThumbnailXpressSdk
 					{
 						// A changed ID leaves the old tag-cache entry behind, so it is removed
 						// here. The tag under the new ID is not written again.
-						CatchItemObjectTags.CacheItemObjectTags.Remove(OldA);
+						ItemObjectTags.CacheItemObjectTags.Remove(OldA);
 					}
 				}
 				else

@@ -36,13 +36,13 @@ namespace Drarivan.ThumbnailXpressSdk
 			// The delegate sends later UserTag changes on the returned item back to SetObjectTag,
 			// so the tag cache stays keyed by item ID.
 			tThumbnailItem.SetdelegateSetObjectTag(new ThumbnailItem.delegateSetObjectTag(SetObjectTag));
-			lock(typeof(CatchItemObjectTags))
+			lock(typeof(ItemObjectTags))
 			{
 				// Tags live only in the managed cache, not in the native item. Each fresh
 				// ThumbnailItem built from native info has to be refilled from the cache.
-				if (CatchItemObjectTags.CacheItemObjectTags.Contains(ItemID) == true)
+				if (ItemObjectTags.CacheItemObjectTags.Contains(ItemID) == true)
 				{
-					tThumbnailItem.SetUserTagValueFromCache(CatchItemObjectTags.CacheItemObjectTags[ItemID]);
+					tThumbnailItem.SetUserTagValueFromCache(ItemObjectTags.CacheItemObjectTags[ItemID]);
 				}
 			}
 			return tThumbnailItem;
@@ -207,11 +207,11 @@ namespace Drarivan.ThumbnailXpressSdk
 				array[index + i] = new ThumbnailItem(workerId, tItemInfo);
 				array[index + i].SetdelegateSetObjectTag(new ThumbnailItem.delegateSetObjectTag(SetObjectTag));
 
-				lock(typeof(CatchItemObjectTags))
+				lock(typeof(ItemObjectTags))
 				{
-					if (CatchItemObjectTags.CacheItemObjectTags.Contains (array[index+i].ID) == true)
+					if (ItemObjectTags.CacheItemObjectTags.Contains (array[index+i].ID) == true)
 					{
-						array[index + i].UserTag = CatchItemObjectTags.CacheItemObjectTags[array[index+i].ID];
+						array[index + i].UserTag = ItemObjectTags.CacheItemObjectTags[array[index+i].ID];
 					}
 				}
 			}
@@ -253,11 +253,11 @@ namespace Drarivan.ThumbnailXpressSdk
 				// distinct objects that share one ID.
 				ThumbnailItem tThumbnailItem = new ThumbnailItem(workerId, tItemInfo);
 				tThumbnailItem.SetdelegateSetObjectTag(new ThumbnailItem.delegateSetObjectTag(SetObjectTag));
-				lock(typeof(CatchItemObjectTags))
+				lock(typeof(ItemObjectTags))
 				{
-					if (CatchItemObjectTags.CacheItemObjectTags.Contains (tThumbnailItem.ID) == true)
+					if (ItemObjectTags.CacheItemObjectTags.Contains (tThumbnailItem.ID) == true)
 					{
-						tThumbnailItem.SetUserTagValueFromCache(CatchItemObjectTags.CacheItemObjectTags[tThumbnailItem.ID]);
+						tThumbnailItem.SetUserTagValueFromCache(ItemObjectTags.CacheItemObjectTags[tThumbnailItem.ID]);
 					}
 				}
 				return tThumbnailItem; 
@@ -386,9 +386,9 @@ namespace Drarivan.ThumbnailXpressSdk
 			// Items without a tag leave the cache untouched.
 			if ( item.UserTag != null ) 
 			{
-				lock(typeof(CatchItemObjectTags))
+				lock(typeof(ItemObjectTags))
 				{
-					CatchItemObjectTags.CacheItemObjectTags.Add(item.ID, item.UserTag);
+					ItemObjectTags.CacheItemObjectTags.Add(item.ID, item.UserTag);
 				}
 			}
 		}
@@ -417,9 +417,9 @@ namespace Drarivan.ThumbnailXpressSdk
 			{
 				throw ErrorHandler.HandleLibraryError(tErrInfo);
 			}
-			lock(typeof(CatchItemObjectTags))
+			lock(typeof(ItemObjectTags))
 			{
-				CatchItemObjectTags.CacheItemObjectTags.Remove(item.ID);
+				ItemObjectTags.CacheItemObjectTags.Remove(item.ID);
 			}
 			// After this, the item no longer refers to a native entry.
 			item.SetIDAsNotInCollection();
@@ -453,11 +453,11 @@ namespace Drarivan.ThumbnailXpressSdk
 			{
 				throw ErrorHandler.HandleLibraryError(tErrInfo);
 			}
-			lock(typeof(CatchItemObjectTags))
+			lock(typeof(ItemObjectTags))
 			{
 				// The cache is keyed by ID, not by index. Removing one entry therefore does not
 				// disturb the tags of items that shift down.
-				CatchItemObjectTags.CacheItemObjectTags.Remove(tItemInfo.ID);
+				ItemObjectTags.CacheItemObjectTags.Remove(tItemInfo.ID);
 			}
 		}
 		/// <summary>
@@ -479,13 +479,13 @@ namespace Drarivan.ThumbnailXpressSdk
 			{
 				throw ErrorHandler.HandleLibraryError("Clear failed.");
 			}
-			lock(typeof(CatchItemObjectTags))
+			lock(typeof(ItemObjectTags))
 			{
 				// The cached tags of these items are discarded along with them. The cache is
 				// shared by every control, so no other tag is touched.
 				foreach (ThumbnailItem item in items)
 				{
-					CatchItemObjectTags.CacheItemObjectTags.Remove(item.ID);
+					ItemObjectTags.CacheItemObjectTags.Remove(item.ID);
 				}
 			}
 		}
@@ -516,9 +516,9 @@ namespace Drarivan.ThumbnailXpressSdk
 			// Setting a tag to null removes the cache entry instead of storing null.
 			if (UserTag == null)
 			{
-				lock(typeof(CatchItemObjectTags))
+				lock(typeof(ItemObjectTags))
 				{
-					CatchItemObjectTags.CacheItemObjectTags.Remove(ID);
+					ItemObjectTags.CacheItemObjectTags.Remove(ID);
 				}
 			}
 			else
@@ -530,11 +530,11 @@ namespace Drarivan.ThumbnailXpressSdk
 				RetVal = WorkerImports.TN_IsItemIDValid(workerId,ID,out returnIsPassed);
 				if ((RetVal!=0) && (returnIsPassed != 0))
 				{
-					lock(typeof(CatchItemObjectTags))
+					lock(typeof(ItemObjectTags))
 					{
 						// The indexer overwrites any existing tag for the same ID instead of
 						// throwing on a duplicate.
-						CatchItemObjectTags.CacheItemObjectTags[ID] = UserTag;
+						ItemObjectTags.CacheItemObjectTags[ID] = UserTag;
 					}
 				}
 			}

@@ -8,7 +8,6 @@ using System.Runtime.InteropServices;
 using System.Runtime.Serialization.Formatters;
 using System.IO;
 using System.Threading;
-using Drarivan.ThumbnailXpressSdk;
 
 namespace Drarivan.ThumbnailXpressSdk
 {
@@ -34,7 +33,7 @@ namespace Drarivan.ThumbnailXpressSdk
 	/// </p> </p>	
     /// 
 	/// </remarks>
-    [ToolboxBitmap(typeof(Drarivan.ThumbnailXpressSdk.ThumbnailXpress), "ThumbnailXpress.ico")]
+    [ToolboxBitmap(typeof(ThumbnailXpress), "ThumbnailXpress.ico")]
 #pragma warning restore 1587
 	public class ThumbnailXpress : System.Windows.Forms.UserControl
 	{
@@ -95,13 +94,13 @@ namespace Drarivan.ThumbnailXpressSdk
 		    // The design-run callback is registered before TN_Initialize is called, so it is
 		    // already in place when the worker is set up.
 		    int iRet=0;
-            Drarivan.ThumbnailXpressSdk.ErrorInfo errorInfo=new ErrorInfo();
+            ErrorInfo errorInfo=new ErrorInfo();
 
             //Mark it as a Design Time run
             WorkerImports.TN_DesignRun(0, ptrDesignRun, new IntPtr(17));
 
             //Initialize MDXWorker, Namespace and Licensing 
-            iRet = WorkerImports.TN_Initialize(out workerId, out pegID, (IntPtr)0, this.GetType().Assembly.CodeBase, errorInfo);
+            iRet = WorkerImports.TN_Initialize(out workerId, out pegID, IntPtr.Zero, this.GetType().Assembly.CodeBase, errorInfo);
 
             // Keeps the control reachable until the native call has returned. Component's
             // finalizer calls Dispose(false), and Dispose here shuts down and destroys the worker
@@ -124,7 +123,7 @@ namespace Drarivan.ThumbnailXpressSdk
             // SelectedIndexChange is switched on natively for the whole life of the worker, which
             // is why the SelectedIndexChanged add and remove accessors never call TN_EnableEvent.
             // Error and ItemComplete are instead switched on and off by their accessors.
-            WorkerImports.TN_EnableEvent(workerId, Drarivan.ThumbnailXpressSdk.ThumbnailXpressEvents.EventType.SelectedIndexChange,
+            WorkerImports.TN_EnableEvent(workerId, ThumbnailXpressEvents.EventType.SelectedIndexChange,
                    Convert.ToInt32(true, System.Globalization.CultureInfo.InvariantCulture));
            
             //Create all the necessary subcomponents tied of the Parent MDXWorker
@@ -165,13 +164,13 @@ namespace Drarivan.ThumbnailXpressSdk
             // The tag cache is reached through the type and holds the tags of every control in
             // the process, so only this control's items lose theirs. Locking on the type object
             // only serialises against code that locks the same object.
-            lock (typeof(CatchItemObjectTags))
+            lock (typeof(ItemObjectTags))
             {
-                if (tnItems != null && workerId != (IntPtr)0)
+                if (tnItems != null && workerId != IntPtr.Zero)
                 {
                     for (int i = 0; i < tnItems.Count; i++)
                     {
-                        CatchItemObjectTags.CacheItemObjectTags.Remove(tnItems[i].ID);
+                        ItemObjectTags.CacheItemObjectTags.Remove(tnItems[i].ID);
                     }
                 }
             }
@@ -191,7 +190,7 @@ namespace Drarivan.ThumbnailXpressSdk
 
             // This block runs whether disposing is true or false. On the false path it runs from
             // the finalizer thread, so native shutdown and destroy can happen off the UI thread.
-            if (workerId != (IntPtr)0)
+            if (workerId != IntPtr.Zero)
             {
                 WorkerImports.TN_Shutdown(workerId);
                 //Delete the workerId if possible. This will not Delete the
@@ -202,7 +201,7 @@ namespace Drarivan.ThumbnailXpressSdk
                     // The handle is cleared only when TN_Destroy reports success. If it fails,
                     // workerId keeps its value, and a later Dispose call will run TN_Shutdown and
                     // TN_Destroy again on the same handle.
-                    workerId = (IntPtr)0;
+                    workerId = IntPtr.Zero;
                 }
             }
 
@@ -240,7 +239,7 @@ namespace Drarivan.ThumbnailXpressSdk
         /// </summary>
         private void ThumbnailXpress_Load(object sender, System.EventArgs e)
         {
-            Drarivan.ThumbnailXpressSdk.ErrorInfo errorInfo = new Drarivan.ThumbnailXpressSdk.ErrorInfo();
+            ErrorInfo errorInfo = new ErrorInfo();
             //Set the Window for this component.
             WorkerImports.TN_SetWindow(workerId, this.Handle, errorInfo);
             eventsObject = new ThumbnailXpressEvents(workerId, this);
@@ -395,7 +394,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Set BackColor failed.");
+					throw ErrorHandler.HandleLibraryError("Set BackColor failed.");
 				}
 				base.BackColor = value;
 			}
@@ -423,7 +422,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Set ForeColor failed.");
+					throw ErrorHandler.HandleLibraryError("Set ForeColor failed.");
 				}
 				base.ForeColor = value;
 			}
@@ -448,7 +447,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Get SelectBackColor failed.");
+					throw ErrorHandler.HandleLibraryError("Get SelectBackColor failed.");
 				}
 				tempColor=ColorTranslator.FromWin32(colorIndex);
 				return tempColor;
@@ -462,7 +461,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Set SelectBackColor failed.");
+					throw ErrorHandler.HandleLibraryError("Set SelectBackColor failed.");
 				}
 			}
 		}
@@ -482,7 +481,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Get TextBackColor failed.");
+					throw ErrorHandler.HandleLibraryError("Get TextBackColor failed.");
 				}
                 tempColor = ColorTranslator.FromWin32(colorIndex);
 				return tempColor;
@@ -496,7 +495,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Set TextBackColor failed.");
+					throw ErrorHandler.HandleLibraryError("Set TextBackColor failed.");
 				}
 			}
 		}
@@ -516,7 +515,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Get CellSpacingColor failed.");
+					throw ErrorHandler.HandleLibraryError("Get CellSpacingColor failed.");
 				}
 				tempColor=ColorTranslator.FromWin32(colorIndex);
 				return tempColor;
@@ -530,7 +529,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Set CellSpacingColor failed.");
+					throw ErrorHandler.HandleLibraryError("Set CellSpacingColor failed.");
 				}
 			}
 		}
@@ -548,19 +547,19 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Get SelectionMode failed.");
+					throw ErrorHandler.HandleLibraryError("Get SelectionMode failed.");
 				}
 				return selectionMode;
 			}
 			set
 			{
 				int iRet=0;
-                Drarivan.ThumbnailXpressSdk.ErrorInfo errorInfo=new Drarivan.ThumbnailXpressSdk.ErrorInfo();
+                ErrorInfo errorInfo=new ErrorInfo();
 				iRet = WorkerImports.TN_SetSelectionMode(workerId, value, errorInfo);
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError(errorInfo);
+					throw ErrorHandler.HandleLibraryError(errorInfo);
 				}
 			}
 		}
@@ -594,7 +593,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				iRet=WorkerImports.TN_SetFont(workerId, lf.lfHeight, lf.lfWidth, lf.lfEscapement, lf.lfOrientation, lf.lfWeight, lf.lfItalic, lf.lfUnderline, lf.lfStrikeOut, lf.lfCharSet, lf.lfOutPrecision, lf.lfClipPrecision, lf.lfQuality, lf.lfPitchAndFamily, lf.lfFaceName);
 				GC.KeepAlive(this);
 				if(iRet==0)
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Set Font failed.");
+					throw ErrorHandler.HandleLibraryError("Set Font failed.");
                 // The font is stored in base only after the library accepts it, as with BackColor
                 // and ForeColor.
                 base.Font = value;
@@ -625,7 +624,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				if(iRet==0)
 				{
 					//Throw an Exception
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Get BorderStyle failed.");
+					throw ErrorHandler.HandleLibraryError("Get BorderStyle failed.");
 				}
 				try
 				{
@@ -648,7 +647,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				catch(Exception)
 				{
 					//Throw an Exception
-                    throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError(16002, "Invalid BorderStyle value.");
+                    throw ErrorHandler.HandleLibraryError(16002, "Invalid BorderStyle value.");
 				}
 				
 				return temp;
@@ -660,7 +659,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				// System.Windows.Forms.BorderStyle.None. It is sent only when value matches none
 				// of the cases below.
 				int typeBorderStyle=Convert.ToInt32(System.Windows.Forms.BorderStyle.None, System.Globalization.CultureInfo.InvariantCulture);
-                Drarivan.ThumbnailXpressSdk.ErrorInfo errorInfo=new Drarivan.ThumbnailXpressSdk.ErrorInfo();
+                ErrorInfo errorInfo=new ErrorInfo();
 
                 switch(value)
 				{
@@ -680,7 +679,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				if(iRet==0)
 				{
 					//Throw an Exception
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError(errorInfo);
+					throw ErrorHandler.HandleLibraryError(errorInfo);
 				}
 			
 			}
@@ -702,14 +701,14 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Get CellHeight failed.");
+					throw ErrorHandler.HandleLibraryError("Get CellHeight failed.");
 				}
 				return height;
 			}
 			set
 			{
 				int iRet=1;
-                Drarivan.ThumbnailXpressSdk.ErrorInfo errorInfo=new Drarivan.ThumbnailXpressSdk.ErrorInfo();
+                ErrorInfo errorInfo=new ErrorInfo();
 
 				// Setters pass an ErrorInfo that the library fills in, so a rejected value is
 				// reported with the library's own details. Getters instead raise a fixed message.
@@ -717,7 +716,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError(errorInfo);
+					throw ErrorHandler.HandleLibraryError(errorInfo);
 				}
 			}
 		}
@@ -738,21 +737,21 @@ namespace Drarivan.ThumbnailXpressSdk
 
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Get CellHorizontalSpacing failed.");
+					throw ErrorHandler.HandleLibraryError("Get CellHorizontalSpacing failed.");
 				}
 				return tempSpacing;
 			}
 			set
 			{
 				int iRet=0;
-                Drarivan.ThumbnailXpressSdk.ErrorInfo errorInfo=new Drarivan.ThumbnailXpressSdk.ErrorInfo();
+                ErrorInfo errorInfo=new ErrorInfo();
 
 				iRet=WorkerImports.TN_SetCellHorizontalSpacing(workerId, value, errorInfo);	
 				GC.KeepAlive(this);
 
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError(errorInfo);
+					throw ErrorHandler.HandleLibraryError(errorInfo);
 				}	
 			}
 		}
@@ -775,7 +774,7 @@ namespace Drarivan.ThumbnailXpressSdk
                 
                 if(iRet==0)
                 {
-                    throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Get CellBorderColor failed.");
+                    throw ErrorHandler.HandleLibraryError("Get CellBorderColor failed.");
                 }
 
                 // Convert the Color to Argument (try-catch for additional exception handling)
@@ -785,7 +784,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				}
 				catch(Exception)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("The color failed to translate.");
+					throw ErrorHandler.HandleLibraryError("The color failed to translate.");
 				}
 
                 return retVal;
@@ -802,7 +801,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Set CellBorderColor failed.");
+					throw ErrorHandler.HandleLibraryError("Set CellBorderColor failed.");
 				}
 				
 			}
@@ -822,7 +821,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Get CellBorderWidth failed.");
+					throw ErrorHandler.HandleLibraryError("Get CellBorderWidth failed.");
 				}
 				return width;
 			}
@@ -830,13 +829,13 @@ namespace Drarivan.ThumbnailXpressSdk
 			{
 				int iRet=0;
 
-                Drarivan.ThumbnailXpressSdk.ErrorInfo errorInfo=new Drarivan.ThumbnailXpressSdk.ErrorInfo();
+                ErrorInfo errorInfo=new ErrorInfo();
 
 				iRet=WorkerImports.TN_SetCellBorderWidth(workerId, value, errorInfo);
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError(errorInfo);
+					throw ErrorHandler.HandleLibraryError(errorInfo);
 				}
 				
 			}
@@ -857,21 +856,21 @@ namespace Drarivan.ThumbnailXpressSdk
 
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Get CellVerticalSpacing failed.");
+					throw ErrorHandler.HandleLibraryError("Get CellVerticalSpacing failed.");
 				}
 				return spacing;
 			}
 			set
 			{
 				int iRet=0;
-                Drarivan.ThumbnailXpressSdk.ErrorInfo errorInfo=new Drarivan.ThumbnailXpressSdk.ErrorInfo();
+                ErrorInfo errorInfo=new ErrorInfo();
 
 				iRet=WorkerImports.TN_SetCellVerticalSpacing(workerId, value, errorInfo);	
 				GC.KeepAlive(this);
 
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError(errorInfo);
+					throw ErrorHandler.HandleLibraryError(errorInfo);
 				}	
 			}
 		}
@@ -891,20 +890,20 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Get CellWidth failed.");
+					throw ErrorHandler.HandleLibraryError("Get CellWidth failed.");
 				}
 				return width;
 			}
 			set
 			{
 				int iRet=1;
-                Drarivan.ThumbnailXpressSdk.ErrorInfo errorInfo=new Drarivan.ThumbnailXpressSdk.ErrorInfo();
+                ErrorInfo errorInfo=new ErrorInfo();
 
 				iRet=WorkerImports.TN_SetCellWidth(workerId, value, errorInfo);
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError(errorInfo);
+					throw ErrorHandler.HandleLibraryError(errorInfo);
 				}
 				
 			}
@@ -924,7 +923,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Get Debug failed.");
+					throw ErrorHandler.HandleLibraryError("Get Debug failed.");
 				}
 				
 				// Any nonzero native value reads as true. On the way in, Convert.ToInt32 of a bool
@@ -942,7 +941,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Set Debug failed.");
+					throw ErrorHandler.HandleLibraryError("Set Debug failed.");
 				}
 			}
 		}
@@ -962,7 +961,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Get DebugLog failed.");
+					throw ErrorHandler.HandleLibraryError("Get DebugLog failed.");
 				}
 				return buffer.ToString();
 			}
@@ -973,7 +972,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Set DebugLog failed.");
+					throw ErrorHandler.HandleLibraryError("Set DebugLog failed.");
 				}
 			}
 		}
@@ -993,7 +992,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Get DescriptorAlignment failed.");
+					throw ErrorHandler.HandleLibraryError("Get DescriptorAlignment failed.");
 				}
 				try
 				{
@@ -1003,20 +1002,20 @@ namespace Drarivan.ThumbnailXpressSdk
 				}
 				catch(Exception)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError(16002, "Invalid value for DescriptorAlignment.");
+					throw ErrorHandler.HandleLibraryError(16002, "Invalid value for DescriptorAlignment.");
 				}
 			}
 			set
 			{
 				int iRet=0;
 				
-				Drarivan.ThumbnailXpressSdk.ErrorInfo errorInfo=new Drarivan.ThumbnailXpressSdk.ErrorInfo();
+				ErrorInfo errorInfo=new ErrorInfo();
 
 				iRet=WorkerImports.TN_SetDescriptorAlignment(workerId,(int)value, errorInfo);
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError(errorInfo);
+					throw ErrorHandler.HandleLibraryError(errorInfo);
 				}
 			}
 		}
@@ -1039,7 +1038,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				if ( iRet == 0)
 				{
 					//Throw an Exception
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Get DescriptorDisplayMethod failed.");
+					throw ErrorHandler.HandleLibraryError("Get DescriptorDisplayMethod failed.");
 				}
 					
 				// Return the mapped value.
@@ -1049,7 +1048,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				}
 				catch(Exception)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError(16002, "Invalid value for DescriptorDisplayMethod.");
+					throw ErrorHandler.HandleLibraryError(16002, "Invalid value for DescriptorDisplayMethod.");
 				}
 			}
 			set
@@ -1059,7 +1058,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				int iRet = 0;
 			
 				// The variable for mdx call
-                Drarivan.ThumbnailXpressSdk.ErrorInfo errorInfo=new Drarivan.ThumbnailXpressSdk.ErrorInfo();
+                ErrorInfo errorInfo=new ErrorInfo();
 
 				// Call mdx api
 				iRet = WorkerImports.TN_SetDescriptorDisplay( workerId,(int)value,errorInfo);
@@ -1067,7 +1066,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				if ( iRet == 0)
 				{
 					//Throw an Exception
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError(errorInfo);
+					throw ErrorHandler.HandleLibraryError(errorInfo);
 				}
 			}
 		}
@@ -1087,7 +1086,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Get ErrorAction failed.");
+					throw ErrorHandler.HandleLibraryError("Get ErrorAction failed.");
 				}
 				try
 				{
@@ -1095,19 +1094,19 @@ namespace Drarivan.ThumbnailXpressSdk
 				}
 				catch(Exception)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError(16002, "Invalid value for ErrorAction.");
+					throw ErrorHandler.HandleLibraryError(16002, "Invalid value for ErrorAction.");
 				}
 			}
 			set
 			{
 				int iRet=0;
-				Drarivan.ThumbnailXpressSdk.ErrorInfo errorInfo=new Drarivan.ThumbnailXpressSdk.ErrorInfo();
+				ErrorInfo errorInfo=new ErrorInfo();
               
 				iRet=WorkerImports.TN_SetErrorAction(workerId,(int)value, errorInfo);
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError(errorInfo);
+					throw ErrorHandler.HandleLibraryError(errorInfo);
 				}
 			}
 		}
@@ -1126,7 +1125,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-                    throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Get DebugErrorLevel failed.");
+                    throw ErrorHandler.HandleLibraryError("Get DebugErrorLevel failed.");
 				}
 				try
 				{
@@ -1134,20 +1133,20 @@ namespace Drarivan.ThumbnailXpressSdk
 				}
 				catch(Exception)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError(16002, "Invalid value for DebugErrorLevel.");
+					throw ErrorHandler.HandleLibraryError(16002, "Invalid value for DebugErrorLevel.");
 				}
 			}
 			set
 			{
 				int iRet=0;
 
-                Drarivan.ThumbnailXpressSdk.ErrorInfo errorInfo=new Drarivan.ThumbnailXpressSdk.ErrorInfo();
+                ErrorInfo errorInfo=new ErrorInfo();
 
 				iRet=WorkerImports.TN_SetLoggingLevel(workerId, (int)value, errorInfo);
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError(errorInfo);
+					throw ErrorHandler.HandleLibraryError(errorInfo);
 				}
 			}
 
@@ -1170,7 +1169,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-                    throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Get EnableImagePlaceholderIcon failed.");
+                    throw ErrorHandler.HandleLibraryError("Get EnableImagePlaceholderIcon failed.");
 				}
 				if(grayScale!=0)
 				{
@@ -1186,7 +1185,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-                    throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Set EnableImagePlaceholderIcon failed.");
+                    throw ErrorHandler.HandleLibraryError("Set EnableImagePlaceholderIcon failed.");
 				}
 			}
 		}
@@ -1205,7 +1204,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Get ShowHourglass failed.");
+					throw ErrorHandler.HandleLibraryError("Get ShowHourglass failed.");
 				}
 				if(showHourglass!=0)
 				{
@@ -1221,7 +1220,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Set ShowHourglass failed.");
+					throw ErrorHandler.HandleLibraryError("Set ShowHourglass failed.");
 				}
 			}
 		}
@@ -1242,20 +1241,20 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Get MaximumThumbnailBitDepth failed.");
+					throw ErrorHandler.HandleLibraryError("Get MaximumThumbnailBitDepth failed.");
 				}
 				return bitDepth;
 			}
 			set
 			{
 				int iRet=0;
-                Drarivan.ThumbnailXpressSdk.ErrorInfo errorInfo=new Drarivan.ThumbnailXpressSdk.ErrorInfo();
+                ErrorInfo errorInfo=new ErrorInfo();
 
 				iRet=WorkerImports.TN_SetMaxBitDepth(workerId, value, errorInfo);
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError(errorInfo);
+					throw ErrorHandler.HandleLibraryError(errorInfo);
 				}}
 		}
 		
@@ -1273,7 +1272,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Get ScrollDirection failed.");
+					throw ErrorHandler.HandleLibraryError("Get ScrollDirection failed.");
 				}
 				try
 				{
@@ -1281,19 +1280,19 @@ namespace Drarivan.ThumbnailXpressSdk
 				}
 				catch(Exception)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError(16002, "Invalid value for ScrollDirection.");
+					throw ErrorHandler.HandleLibraryError(16002, "Invalid value for ScrollDirection.");
 				}
 			}
 			set
 			{
 				int iRet=0;
-                Drarivan.ThumbnailXpressSdk.ErrorInfo errorInfo=new Drarivan.ThumbnailXpressSdk.ErrorInfo();
+                ErrorInfo errorInfo=new ErrorInfo();
 
 				iRet=WorkerImports.TN_SetScrollDirection(workerId, (int)value,errorInfo);	
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError(errorInfo);
+					throw ErrorHandler.HandleLibraryError(errorInfo);
 				}
 			}
 		}
@@ -1313,7 +1312,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Get TopVisibleItem failed.");
+					throw ErrorHandler.HandleLibraryError("Get TopVisibleItem failed.");
 				}
 				// Any negative index yields null instead of indexing Items.
 				if(index>-1)
@@ -1339,7 +1338,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Get VisibleColumnCount failed.");
+					throw ErrorHandler.HandleLibraryError("Get VisibleColumnCount failed.");
 				}
 				return temp;
 			}
@@ -1359,7 +1358,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Get VisibleRowCount failed.");
+					throw ErrorHandler.HandleLibraryError("Get VisibleRowCount failed.");
 				}
 				return temp;
 			}
@@ -1386,7 +1385,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Get DisplayRect failed.");
+					throw ErrorHandler.HandleLibraryError("Get DisplayRect failed.");
 				}
 				try
 				{
@@ -1394,7 +1393,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				}
 				catch(Exception)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Error creating new rectangle object.");
+					throw ErrorHandler.HandleLibraryError("Error creating new rectangle object.");
 				}
 			}
 		}
@@ -1415,20 +1414,20 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Get LeftMargin failed.");
+					throw ErrorHandler.HandleLibraryError("Get LeftMargin failed.");
 				}
 				return leftSide;
 			}
 			set
 			{
 				int iRet=0;
-                Drarivan.ThumbnailXpressSdk.ErrorInfo errorInfo=new Drarivan.ThumbnailXpressSdk.ErrorInfo();
+                ErrorInfo errorInfo=new ErrorInfo();
 
 				iRet=WorkerImports.TN_SetLeftMargin(workerId, value, errorInfo);
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError(errorInfo);
+					throw ErrorHandler.HandleLibraryError(errorInfo);
 				}
 			}
 		}
@@ -1448,20 +1447,20 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Get TopMargin failed.");
+					throw ErrorHandler.HandleLibraryError("Get TopMargin failed.");
 				}
 				return topSide;
 			}
 			set
 			{
 				int iRet=0;
-                Drarivan.ThumbnailXpressSdk.ErrorInfo errorInfo=new Drarivan.ThumbnailXpressSdk.ErrorInfo();
+                ErrorInfo errorInfo=new ErrorInfo();
 
 				iRet=WorkerImports.TN_SetTopMargin(workerId, value, errorInfo);
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError(errorInfo);
+					throw ErrorHandler.HandleLibraryError(errorInfo);
 				}
 			}
 		}
@@ -1480,20 +1479,20 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Get RightMargin failed.");
+					throw ErrorHandler.HandleLibraryError("Get RightMargin failed.");
 				}
 				return rightSide;
 			}
 			set
 			{
 				int iRet=0;
-                Drarivan.ThumbnailXpressSdk.ErrorInfo errorInfo=new Drarivan.ThumbnailXpressSdk.ErrorInfo();
+                ErrorInfo errorInfo=new ErrorInfo();
 
 				iRet=WorkerImports.TN_SetRightMargin(workerId, value,errorInfo);
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError(errorInfo);
+					throw ErrorHandler.HandleLibraryError(errorInfo);
 				}	
 			}
 		}
@@ -1513,20 +1512,20 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Get BottomMargin failed.");
+					throw ErrorHandler.HandleLibraryError("Get BottomMargin failed.");
 				}
 				return bottomSide;
 			}
 			set
 			{
 				int iRet=0;
-                Drarivan.ThumbnailXpressSdk.ErrorInfo errorInfo=new Drarivan.ThumbnailXpressSdk.ErrorInfo();
+                ErrorInfo errorInfo=new ErrorInfo();
 
 				iRet=WorkerImports.TN_SetBottomMargin(workerId, value, errorInfo);
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError(errorInfo);
+					throw ErrorHandler.HandleLibraryError(errorInfo);
 				}
 			}
 		}
@@ -1547,20 +1546,20 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Get MaximumThreadCount failed.");
+					throw ErrorHandler.HandleLibraryError("Get MaximumThreadCount failed.");
 				}
 				return maxThreadCount;
 			}
 			set
 			{
 				int iRet=0;
-                Drarivan.ThumbnailXpressSdk.ErrorInfo errorInfo=new Drarivan.ThumbnailXpressSdk.ErrorInfo();
+                ErrorInfo errorInfo=new ErrorInfo();
 
 				iRet=WorkerImports.TN_SetMaxThreadCount(workerId, value, errorInfo);
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError(errorInfo);
+					throw ErrorHandler.HandleLibraryError(errorInfo);
 				}
 			}
 		}
@@ -1579,20 +1578,20 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Get ThreadHungThreshold failed.");
+					throw ErrorHandler.HandleLibraryError("Get ThreadHungThreshold failed.");
 				}
 				return temp;
 			}
 			set
 			{
 				int iRet=0;
-                Drarivan.ThumbnailXpressSdk.ErrorInfo errorInfo=new Drarivan.ThumbnailXpressSdk.ErrorInfo();
+                ErrorInfo errorInfo=new ErrorInfo();
 
 				iRet=WorkerImports.TN_SetHungRequestTimeoutThreshold(workerId, value, errorInfo);
 				GC.KeepAlive(this);
                 if (iRet == 0)
                 {
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError(errorInfo);
+					throw ErrorHandler.HandleLibraryError(errorInfo);
 				}
 			}
 		}
@@ -1612,19 +1611,19 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Get ThreadStartThreshold failed.");
+					throw ErrorHandler.HandleLibraryError("Get ThreadStartThreshold failed.");
 				}
 				return temp;
 			}
 			set
 			{
 				int iRet=0;
-                Drarivan.ThumbnailXpressSdk.ErrorInfo errorInfo=new Drarivan.ThumbnailXpressSdk.ErrorInfo();
+                ErrorInfo errorInfo=new ErrorInfo();
 
 				iRet=WorkerImports.TN_SetRequestDurationThreshold(workerId, value, errorInfo);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError(errorInfo);
+					throw ErrorHandler.HandleLibraryError(errorInfo);
 				}
 			}
 
@@ -1644,7 +1643,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-                    throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Get PreserveBlack failed.");
+                    throw ErrorHandler.HandleLibraryError("Get PreserveBlack failed.");
 				}
 				if(preserve==0)
 				{
@@ -1660,7 +1659,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-                    throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Set PreserveBlack failed.");	
+                    throw ErrorHandler.HandleLibraryError("Set PreserveBlack failed.");	
 				}
 			}
 		}
@@ -1680,7 +1679,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-                    throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Get CameraRaw failed.");
+                    throw ErrorHandler.HandleLibraryError("Get CameraRaw failed.");
 				}
 				if(result==0)
 				{
@@ -1695,7 +1694,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-                    throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Set CameraRaw failed.");	
+                    throw ErrorHandler.HandleLibraryError("Set CameraRaw failed.");	
 				}
 			}
 		}
@@ -1718,20 +1717,20 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Get FtpUserName failed.");
+					throw ErrorHandler.HandleLibraryError("Get FtpUserName failed.");
 				}
 				return Retval.ToString();
 			}
 			set
 			{
 				int iRet=0;
-                Drarivan.ThumbnailXpressSdk.ErrorInfo errorInfo=new Drarivan.ThumbnailXpressSdk.ErrorInfo();
+                ErrorInfo errorInfo=new ErrorInfo();
 
 				iRet=WorkerImports.TN_SetFTPUserName(workerId, value, errorInfo);
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError(errorInfo);
+					throw ErrorHandler.HandleLibraryError(errorInfo);
 				}
 			}
 		}
@@ -1751,20 +1750,20 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Get FtpPassword failed.");
+					throw ErrorHandler.HandleLibraryError("Get FtpPassword failed.");
 				}
 				return Retval.ToString();
 			}
 			set
 			{
 				int iRet=0;
-                Drarivan.ThumbnailXpressSdk.ErrorInfo errorInfo=new Drarivan.ThumbnailXpressSdk.ErrorInfo();
+                ErrorInfo errorInfo=new ErrorInfo();
 
 				iRet=WorkerImports.TN_SetFTPPassword(workerId, value, errorInfo);
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError(errorInfo);
+					throw ErrorHandler.HandleLibraryError(errorInfo);
 				}
 			}
 		}
@@ -1785,20 +1784,20 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Get ProxyServer failed.");
+					throw ErrorHandler.HandleLibraryError("Get ProxyServer failed.");
 				}
 				return Retval.ToString();
 			}
 			set
 			{
 				int iRet=0;
-                Drarivan.ThumbnailXpressSdk.ErrorInfo errorInfo=new Drarivan.ThumbnailXpressSdk.ErrorInfo();
+                ErrorInfo errorInfo=new ErrorInfo();
 
 				iRet=WorkerImports.TN_SetProxyServer(workerId, value, errorInfo);
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError(errorInfo);
+					throw ErrorHandler.HandleLibraryError(errorInfo);
 				}
 			}
 		}
@@ -1820,20 +1819,20 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Get PdfPassword failed.");
+					throw ErrorHandler.HandleLibraryError("Get PdfPassword failed.");
 				}
 				return Retval.ToString();
 			}
 			set
 			{
 				int iRet=0;
-                Drarivan.ThumbnailXpressSdk.ErrorInfo errorInfo=new Drarivan.ThumbnailXpressSdk.ErrorInfo();
+                ErrorInfo errorInfo=new ErrorInfo();
 
 				iRet=WorkerImports.TN_SetPDFPassword(workerId, value, errorInfo);
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError(errorInfo);
+					throw ErrorHandler.HandleLibraryError(errorInfo);
 				}
 			}
 		}
@@ -1852,7 +1851,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Get DblClickDirDrillDown failed.");
+					throw ErrorHandler.HandleLibraryError("Get DblClickDirDrillDown failed.");
 				}
 				if(drilldown==0)
 				{
@@ -1868,7 +1867,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Set DblClickDirDrillDown failed.");
+					throw ErrorHandler.HandleLibraryError("Set DblClickDirDrillDown failed.");
 				}
 			}
 		}
@@ -1905,7 +1904,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Get IntraComponentThumbnailDragDropEnabled failed.");
+					throw ErrorHandler.HandleLibraryError("Get IntraComponentThumbnailDragDropEnabled failed.");
 				}
 				if(dragdrop==0)
 				{
@@ -1921,7 +1920,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Set IntraComponentThumbnailDragDropEnabled failed.");
+					throw ErrorHandler.HandleLibraryError("Set IntraComponentThumbnailDragDropEnabled failed.");
 				}
 			}
 		}
@@ -1941,7 +1940,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Get InterComponentThumbnailDragDropEnabled failed.");
+					throw ErrorHandler.HandleLibraryError("Get InterComponentThumbnailDragDropEnabled failed.");
 				}
 				if(dragdrop==0)
 				{
@@ -1957,7 +1956,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Set InterComponentThumbnailDragDropEnabled failed.");
+					throw ErrorHandler.HandleLibraryError("Set InterComponentThumbnailDragDropEnabled failed.");
 				}
 			}
 		}
@@ -1977,7 +1976,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("GetEnableAsDragSourceForExternalDragDrop failed.");
+					throw ErrorHandler.HandleLibraryError("GetEnableAsDragSourceForExternalDragDrop failed.");
 				}
 				if(enabled==0)
 				{
@@ -1994,7 +1993,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-					throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("SetEnableAsDragSourceForExternalDragDrop failed.");
+					throw ErrorHandler.HandleLibraryError("SetEnableAsDragSourceForExternalDragDrop failed.");
 				}
 			}
 		}
@@ -2015,7 +2014,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				if(iRet==0)
 				{
 					
-                    throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("GetEnableAsDropTargetForExternalDragDrop failed.");
+                    throw ErrorHandler.HandleLibraryError("GetEnableAsDropTargetForExternalDragDrop failed.");
 				}
 				if(enabled==0)
 				{
@@ -2031,7 +2030,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
-                    throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("SetEnableAsDropTargetForExternalDragDrop failed.");
+                    throw ErrorHandler.HandleLibraryError("SetEnableAsDropTargetForExternalDragDrop failed.");
 				}
 			}
 		}
@@ -2135,7 +2134,7 @@ namespace Drarivan.ThumbnailXpressSdk
 			if(iRet==0)
 			{
 				//Throw an Exception
-				throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Begin update failed.");
+				throw ErrorHandler.HandleLibraryError("Begin update failed.");
 			}
 		}
 		
@@ -2164,7 +2163,7 @@ namespace Drarivan.ThumbnailXpressSdk
 			if(iRet==0)
 			{
 				//Throw an Exception
-				throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("End update failed.");
+				throw ErrorHandler.HandleLibraryError("End update failed.");
 			}
 		}
 	
@@ -2190,7 +2189,7 @@ namespace Drarivan.ThumbnailXpressSdk
 		public void EnsureVisible(int index)
 		{
             Int32 iRet=0;
-            Drarivan.ThumbnailXpressSdk.ErrorInfo errorInfo=new Drarivan.ThumbnailXpressSdk.ErrorInfo();
+            ErrorInfo errorInfo=new ErrorInfo();
 
             //Calling the Ensure Visible API
             iRet=WorkerImports.TN_EnsureVisible(workerId,index,errorInfo);
@@ -2199,7 +2198,7 @@ namespace Drarivan.ThumbnailXpressSdk
 			if(iRet==0)
 			{
 				//Throw an Exception
-				throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError(errorInfo);
+				throw ErrorHandler.HandleLibraryError(errorInfo);
 			}
 		}
 	
@@ -2229,7 +2228,7 @@ namespace Drarivan.ThumbnailXpressSdk
 			if(iRet==0)
 			{
 				//Throw an Exception
-				throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Cancel failed.");
+				throw ErrorHandler.HandleLibraryError("Cancel failed.");
 			}
 		}
 		
@@ -2290,7 +2289,7 @@ namespace Drarivan.ThumbnailXpressSdk
 			
 			int iRet=0;
 			int index=-1;
-            Drarivan.ThumbnailXpressSdk.ErrorInfo errorInfo=new Drarivan.ThumbnailXpressSdk.ErrorInfo();
+            ErrorInfo errorInfo=new ErrorInfo();
 
             //Get the ItemInfo for the passed in parameter Thumbnail Item
 			ItemInfo itemInfo=item.GetItemInfo();
@@ -2312,7 +2311,7 @@ namespace Drarivan.ThumbnailXpressSdk
 			if(iRet==0)
 			{
 				//Throw an Exception
-				throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError(errorInfo);
+				throw ErrorHandler.HandleLibraryError(errorInfo);
 			
 			}
 		}
@@ -2342,7 +2341,7 @@ namespace Drarivan.ThumbnailXpressSdk
 		{
 			int iRet=0;
 
-            Drarivan.ThumbnailXpressSdk.ErrorInfo errorInfo=new Drarivan.ThumbnailXpressSdk.ErrorInfo();
+            ErrorInfo errorInfo=new ErrorInfo();
 
             //Calling the reset canceled API
             //-1 indicates to reset all the thumbnails
@@ -2352,7 +2351,7 @@ namespace Drarivan.ThumbnailXpressSdk
 			if(iRet==0)
 			{
 				//Throw an Exception
-				throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError(errorInfo);
+				throw ErrorHandler.HandleLibraryError(errorInfo);
 			}
 		}
 		
@@ -2384,7 +2383,7 @@ namespace Drarivan.ThumbnailXpressSdk
 			int width;//Used as an out parameter
 			int height;//Used as an out parameter
 			Rectangle rc;
-            Drarivan.ThumbnailXpressSdk.ErrorInfo errorInfo=new Drarivan.ThumbnailXpressSdk.ErrorInfo();
+            ErrorInfo errorInfo=new ErrorInfo();
 
 			//Calling the Item Rect API
 			iRet=WorkerImports.TN_GetItemRect(workerId, index, out left, out top, 
@@ -2398,14 +2397,14 @@ namespace Drarivan.ThumbnailXpressSdk
 			catch (Exception)
 			{
 				//Throw an Exception
-				throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError("Failed to create a new rectangle " +
+				throw ErrorHandler.HandleLibraryError("Failed to create a new rectangle " +
 					"object in GetThumbnailRect.");	
 			}
 			
 			if(iRet==0)
 			{
 				//Throw an Exception
-				throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError(errorInfo);
+				throw ErrorHandler.HandleLibraryError(errorInfo);
 			}
 			return rc;
 		}
@@ -2470,7 +2469,7 @@ namespace Drarivan.ThumbnailXpressSdk
 		{
 			int iRet=0;
 			int index=-1;
-            Drarivan.ThumbnailXpressSdk.ErrorInfo errorInfo=new Drarivan.ThumbnailXpressSdk.ErrorInfo();
+            ErrorInfo errorInfo=new ErrorInfo();
 
 			// The (int) casts truncate toward zero, so an X of 10.9 maps to pixel 10 and an X of
 			// -0.7 maps to 0, not -1.
@@ -2480,7 +2479,7 @@ namespace Drarivan.ThumbnailXpressSdk
 			if(iRet==0)
 			{
 				//Throw an Exception
-				throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError(errorInfo);
+				throw ErrorHandler.HandleLibraryError(errorInfo);
 			}
 			
 			// Only exactly -1 means no item is under the point; any other value is used as an
@@ -2518,7 +2517,7 @@ namespace Drarivan.ThumbnailXpressSdk
 		public void ScrollItems(ScrollItemsType scrollType, int value)
 		{	
 			int iRet=0;
-            Drarivan.ThumbnailXpressSdk.ErrorInfo errorInfo=new Drarivan.ThumbnailXpressSdk.ErrorInfo();
+            ErrorInfo errorInfo=new ErrorInfo();
 
             //Calling the Scroll Api with the corresponding parameters
             //[Internal Use, casting ScrollItemsType to int type]
@@ -2528,7 +2527,7 @@ namespace Drarivan.ThumbnailXpressSdk
 			if(iRet==0)
 			{
 				//Throw an Exception
-				throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError(errorInfo);
+				throw ErrorHandler.HandleLibraryError(errorInfo);
 			}
 		}
 		
@@ -2555,7 +2554,7 @@ namespace Drarivan.ThumbnailXpressSdk
         public void ShowScrollBar(bool bShow)//Set to true to show scroll bar
 		{
 			int iRet=0;
-            Drarivan.ThumbnailXpressSdk.ErrorInfo errorInfo=new Drarivan.ThumbnailXpressSdk.ErrorInfo();
+            ErrorInfo errorInfo=new ErrorInfo();
 
             //Calling the show scroll bar api with the correct parameters
             iRet=WorkerImports.TN_ShowScrollBar(workerId, Convert.ToInt32(bShow, System.Globalization.CultureInfo.InvariantCulture), errorInfo);
@@ -2564,7 +2563,7 @@ namespace Drarivan.ThumbnailXpressSdk
 			if(iRet==0)
 			{
 				//Throw an Exception
-				throw Drarivan.ThumbnailXpressSdk.ErrorHandler.HandleLibraryError(errorInfo);
+				throw ErrorHandler.HandleLibraryError(errorInfo);
 			}
 		}
 		

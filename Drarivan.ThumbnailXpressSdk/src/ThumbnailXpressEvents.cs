@@ -245,7 +245,7 @@ namespace Drarivan.ThumbnailXpressSdk
         /// callback pointer, the next event would call into freed memory.
         /// </summary>
         internal EventCallback ptrEventCallback;
-        private IntPtr workerId=(IntPtr)0;
+        private IntPtr workerId=IntPtr.Zero;
         private ThumbnailXpress txCtl;
         private EventCallbackClass eventCallbackClass;
 
@@ -345,7 +345,7 @@ namespace Drarivan.ThumbnailXpressSdk
             ptrEventCallback = new EventCallback(eventCallbackClass.OnEventCallback);
             // The zero IntPtr is passed through and comes back as the callback's unused Dummy
             // argument.
-            WorkerImports.TN_SetEventCallback(workerId, (IntPtr)0, ptrEventCallback);
+            WorkerImports.TN_SetEventCallback(workerId, IntPtr.Zero, ptrEventCallback);
         }    
     }
 }
