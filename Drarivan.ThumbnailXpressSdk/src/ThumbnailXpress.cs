@@ -439,7 +439,6 @@ namespace Drarivan.ThumbnailXpressSdk
 				// No managed copy of this colour is kept, so every read is a native call. Because
 				// alpha is dropped on the way in, a colour set with transparency always reads back
 				// fully opaque.
-				Color tempColor;
 				int iRet=0;
 				int colorIndex=0;
 
@@ -449,8 +448,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				{
 					throw ErrorHandler.HandleLibraryError("Get SelectBackColor failed.");
 				}
-				tempColor=ColorTranslator.FromWin32(colorIndex);
-				return tempColor;
+				return ColorTranslator.FromWin32(colorIndex);
 			}
 			set
 			{
@@ -473,7 +471,6 @@ namespace Drarivan.ThumbnailXpressSdk
 		{
 			get
 			{
-				Color tempColor;
 				int iRet=0;
 				int colorIndex=0;
 
@@ -483,8 +480,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				{
 					throw ErrorHandler.HandleLibraryError("Get TextBackColor failed.");
 				}
-                tempColor = ColorTranslator.FromWin32(colorIndex);
-				return tempColor;
+                return ColorTranslator.FromWin32(colorIndex);
 			}
 			set
 			{
@@ -507,7 +503,6 @@ namespace Drarivan.ThumbnailXpressSdk
 		{
 			get
 			{
-				Color tempColor;
 				int iRet=0;
 				int colorIndex=0;
 
@@ -517,8 +512,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				{
 					throw ErrorHandler.HandleLibraryError("Get CellSpacingColor failed.");
 				}
-				tempColor=ColorTranslator.FromWin32(colorIndex);
-				return tempColor;
+				return ColorTranslator.FromWin32(colorIndex);
 			}
 			set
 			{
@@ -615,11 +609,11 @@ namespace Drarivan.ThumbnailXpressSdk
 			get
 			{
 				int iRet=0;
-				int tempInt=0;
+				int style=0;
 				Drarivan.ThumbnailXpressSdk.BorderStyle bs;
-				System.Windows.Forms.BorderStyle temp=System.Windows.Forms.BorderStyle.None;
+				System.Windows.Forms.BorderStyle borderStyle=System.Windows.Forms.BorderStyle.None;
 
-				iRet=WorkerImports.TN_GetBorderStyle(workerId, out tempInt);
+				iRet=WorkerImports.TN_GetBorderStyle(workerId, out style);
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
@@ -630,17 +624,17 @@ namespace Drarivan.ThumbnailXpressSdk
 				{
 					// A cast from int to an enum accepts any value. A native value not listed
 					// below matches no case, and the property reads as None.
-					bs=(Drarivan.ThumbnailXpressSdk.BorderStyle)tempInt;
+					bs=(Drarivan.ThumbnailXpressSdk.BorderStyle)style;
 					switch(bs)
 					{
 						case Drarivan.ThumbnailXpressSdk.BorderStyle.borderFixed3d:
-							temp=System.Windows.Forms.BorderStyle.Fixed3D;
+							borderStyle=System.Windows.Forms.BorderStyle.Fixed3D;
 							break;
 						case Drarivan.ThumbnailXpressSdk.BorderStyle.borderFixedSingle:
-							temp=System.Windows.Forms.BorderStyle.FixedSingle;
+							borderStyle=System.Windows.Forms.BorderStyle.FixedSingle;
 							break;
 						case Drarivan.ThumbnailXpressSdk.BorderStyle.borderNone:
-							temp=System.Windows.Forms.BorderStyle.None;
+							borderStyle=System.Windows.Forms.BorderStyle.None;
 							break;
 					}//End of the switch
 				}//End of the try block
@@ -650,7 +644,7 @@ namespace Drarivan.ThumbnailXpressSdk
                     throw ErrorHandler.HandleLibraryError(16002, "Invalid BorderStyle value.");
 				}
 				
-				return temp;
+				return borderStyle;
 			}
 			set
 			{
@@ -730,16 +724,16 @@ namespace Drarivan.ThumbnailXpressSdk
 			get
 			{
 				int iRet=0;
-				int tempSpacing=0;
+				int spacing=0;
 
-				iRet=WorkerImports.TN_GetCellHorizontalSpacing(workerId, out tempSpacing);
+				iRet=WorkerImports.TN_GetCellHorizontalSpacing(workerId, out spacing);
 				GC.KeepAlive(this);
 
 				if(iRet==0)
 				{
 					throw ErrorHandler.HandleLibraryError("Get CellHorizontalSpacing failed.");
 				}
-				return tempSpacing;
+				return spacing;
 			}
 			set
 			{
@@ -765,11 +759,11 @@ namespace Drarivan.ThumbnailXpressSdk
 			get
 			{
                 Int32 iRet = 0;
-                Int32 tempColor = 0;
+                Int32 color = 0;
                 Color retVal;
 
                 // Get the Color in Win32 Encoding
-				iRet = WorkerImports.TN_GetCellBorderColor(workerId,out tempColor);
+				iRet = WorkerImports.TN_GetCellBorderColor(workerId,out color);
 				GC.KeepAlive(this);
                 
                 if(iRet==0)
@@ -780,7 +774,7 @@ namespace Drarivan.ThumbnailXpressSdk
                 // Convert the Color to Argument (try-catch for additional exception handling)
                 try
                 {
-                    retVal = ColorTranslator.FromWin32(tempColor);
+                    retVal = ColorTranslator.FromWin32(color);
 				}
 				catch(Exception)
 				{
@@ -918,8 +912,8 @@ namespace Drarivan.ThumbnailXpressSdk
 			get
 			{
 				int iRet=0;
-				int temp=0;
-				iRet=WorkerImports.TN_GetDebugLogging(workerId, out temp);
+				int debugLogging=0;
+				iRet=WorkerImports.TN_GetDebugLogging(workerId, out debugLogging);
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
@@ -928,7 +922,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				
 				// Any nonzero native value reads as true. On the way in, Convert.ToInt32 of a bool
 				// sends 1 or 0.
-				if(temp==0)
+				if(debugLogging==0)
 				{
 					return false;
 				}
@@ -1266,9 +1260,9 @@ namespace Drarivan.ThumbnailXpressSdk
 			get
 			{
 				int iRet=0;
-				int scrollDirect=0;
+				int scrollDirection=0;
 
-				iRet=WorkerImports.TN_GetScrollDirection(workerId, out scrollDirect);
+				iRet=WorkerImports.TN_GetScrollDirection(workerId, out scrollDirection);
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
@@ -1276,7 +1270,7 @@ namespace Drarivan.ThumbnailXpressSdk
 				}
 				try
 				{
-					return (ScrollDirection)scrollDirect;
+					return (ScrollDirection)scrollDirection;
 				}
 				catch(Exception)
 				{
@@ -1332,15 +1326,15 @@ namespace Drarivan.ThumbnailXpressSdk
 			get
 			{
 				int iRet=0;
-				int temp=0;
+				int columnCount=0;
 
-				iRet=WorkerImports.TN_GetVisibleColumnCount(workerId, out temp);
+				iRet=WorkerImports.TN_GetVisibleColumnCount(workerId, out columnCount);
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
 					throw ErrorHandler.HandleLibraryError("Get VisibleColumnCount failed.");
 				}
-				return temp;
+				return columnCount;
 			}
 		}
 		
@@ -1352,15 +1346,15 @@ namespace Drarivan.ThumbnailXpressSdk
 			get
 			{
 				int iRet=0;
-				int temp=0;
+				int rowCount=0;
 
-				iRet=WorkerImports.TN_GetVisibleRowCount(workerId, out temp);
+				iRet=WorkerImports.TN_GetVisibleRowCount(workerId, out rowCount);
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
 					throw ErrorHandler.HandleLibraryError("Get VisibleRowCount failed.");
 				}
-				return temp;
+				return rowCount;
 			}
 		}
 		
@@ -1571,16 +1565,16 @@ namespace Drarivan.ThumbnailXpressSdk
 			get
 			{
 				int iRet=0;
-				int temp=0;
+				int threshold=0;
 
 				// ThreadHungThreshold is backed by the library's hung-request timeout threshold.
-				iRet=WorkerImports.TN_GetHungRequestTimeoutThreshold(workerId, out temp);
+				iRet=WorkerImports.TN_GetHungRequestTimeoutThreshold(workerId, out threshold);
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
 					throw ErrorHandler.HandleLibraryError("Get ThreadHungThreshold failed.");
 				}
-				return temp;
+				return threshold;
 			}
 			set
 			{
@@ -1603,17 +1597,17 @@ namespace Drarivan.ThumbnailXpressSdk
 			get
 			{
 				int iRet=0;
-				int temp=0;
+				int threshold=0;
 
 				// ThreadStartThreshold is backed by the library's request-duration threshold, so
 				// search for that name when tracing it natively.
-				iRet=WorkerImports.TN_GetRequestDurationThreshold(workerId, out temp);
+				iRet=WorkerImports.TN_GetRequestDurationThreshold(workerId, out threshold);
 				GC.KeepAlive(this);
 				if(iRet==0)
 				{
 					throw ErrorHandler.HandleLibraryError("Get ThreadStartThreshold failed.");
 				}
-				return temp;
+				return threshold;
 			}
 			set
 			{
